@@ -497,8 +497,7 @@ public class GameController : MonoBehaviour {
                 }
 
                 // The real balance is committed only when the count finishes; until then the text
-                // shows an intermediate value. The gold counter fields are set elsewhere but never
-                // advanced here.
+                // shows an intermediate value. Gold is counted the same way below.
                 if (cashCurrent >= cashTarget)
                 {
                     isCashUpdated = false;
@@ -507,6 +506,25 @@ public class GameController : MonoBehaviour {
                     cashTarget = 0;
                     cashValue = 0;
                     CashEffect.Stop();
+                }
+            }
+            if (isGoldUpdated)
+            {
+                if (timerGold >= 0.0001f)
+                {
+                    timerGold = 0;
+                    goldCurrent += 1;
+                    goldTxt.color = Color.cyan;
+                    goldTxt.text = goldCurrent.ToString();
+                }
+                if (goldCurrent >= goldTarget)
+                {
+                    isGoldUpdated = false;
+                    setHeaderUI("gold", goldValue);
+                    goldTxt.color = Color.white;
+                    goldTarget = 0;
+                    goldValue = 0;
+                    GoldEffect.Stop();
                 }
             }
         }

@@ -338,7 +338,7 @@ PlayerPrefs.SetString("Review", "NotDone");
             {
                 messageBox.GetComponent<MessageBoxZalrotro>().UpdateMessage("failed! reward can't be doubled.");
             }
-            else if (_result == Zalrotro.RewardVideoResults.Success)
+            else if (_result == Zalrotro.RewardVideoResults.Completed)
             {
               messageBox.GetComponent<MessageBoxZalrotro>().UpdateMessage("congrats! reward has been doubled.");
                 counter++;

@@ -445,7 +445,7 @@ private void rewardedCallback(Zalrotro.RewardVideoResults _result, Zalrotro.Rewa
     switch (_result)
     {
         // Only a completed video pays out; any other result grants nothing.
-        case Zalrotro.RewardVideoResults.Complete:
+        case Zalrotro.RewardVideoResults.Completed:
             GameController _gamecontroller = FindObjectOfType<GameController>();
             _gamecontroller.UpdateCash(_value);
             break;

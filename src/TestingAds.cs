@@ -51,7 +51,7 @@ public class TestingAds : MonoBehaviour {
 	{
 		print ("RESULT: " + _result + " Reward Type: " + typeOfReward + " Value: " + Value);
 		switch (_result) {
-		case RewardVideoResults.Reward:
+		case RewardVideoResults.Completed:
 			switch (typeOfReward) {
 			case RewardType.Cash:
 				break;
