@@ -19,8 +19,7 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		public bool isPlaying, playOnAwake = true;
-		void OnEnable() { if (playOnAwake) isPlaying = true; }
+		public bool isPlaying;
 		public void Play(bool withChildren = true) { Each(transform, withChildren, p => p.isPlaying = true); }
 		public void Stop(bool withChildren = true) { Each(transform, withChildren, p => p.isPlaying = false); }
 		// Fast-forwards by t seconds and leaves the system paused, as Unity does.
