@@ -85,11 +85,9 @@ public class DailyTasks : MonoBehaviour {
 			PlayerPrefs.SetString ("Day", "day_1");
 
 		}
-		TextAsset asset = Resources.Load("CustomData/Tasks") as TextAsset;
-		readingData (asset.text.ToString());
 
 
-		// Maps the saved day to the label and folds "day_8" back to day_1.
+		// Maps the saved day to the label and folds "day_8" back to day_1 before the list is read.
 		for (int i = 1; i <= 8; i++) {
 
 			if (i == 8 && PlayerPrefs.GetString ("Day").Equals ("day_" + i.ToString())) {
@@ -103,6 +101,8 @@ public class DailyTasks : MonoBehaviour {
 
 			}
 		}
+		TextAsset asset = Resources.Load("CustomData/Tasks") as TextAsset;
+		readingData (asset.text.ToString());
 
 	}
 
