@@ -21,6 +21,7 @@ namespace Host
 			var im = Go("IntegrationManager").AddComponent<IntegrationManager>();
 			im.hasServices = im.hasUnityAds = im.hasGoogleMobileAds = im.hasChartboostAds = im.hasAnalytics = im.hasInappPurchases = true;
 			im.ShowDialog = true;
+			im.Description = "Hunt deer and chiefs in the wild! Can you beat my score?";
 			im.UnityAdsIDs = "1234567";
 			im.AppID = "chartboost-app";
 			im.AppSignature = "chartboost-signature";

@@ -20,11 +20,12 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		public bool isPlaying, playOnAwake = true;
+		public float time; // playback position in seconds
 		void OnEnable() { if (playOnAwake) isPlaying = true; }
 		public void Play(bool withChildren = true) { Each(transform, withChildren, p => p.isPlaying = true); }
 		public void Stop(bool withChildren = true) { Each(transform, withChildren, p => p.isPlaying = false); }
-		// Fast-forwards by t seconds and leaves the system paused, as Unity does.
-		public void Simulate(float t, bool withChildren = true, bool restart = true) { Each(transform, withChildren, p => p.isPlaying = false); }
+		// Fast-forwards by t seconds (from the start when restart) and leaves the system paused, as Unity does.
+		public void Simulate(float t, bool withChildren = true, bool restart = true) { Each(transform, withChildren, p => { p.isPlaying = false; p.time = restart ? t : p.time + t; }); }
 		static void Each(Transform t, bool children, Action<ParticleSystem> f)
 		{
 			var p = t.GetComponent<ParticleSystem>();
