@@ -96,7 +96,7 @@ namespace Host
 			Func<string, string, GameObject> popup = (name, msg) =>
 			{
 				var go = Ui(name, menu, false);
-				Txt("Message", go, msg);
+				if (msg != "") Txt("Message", go, msg);
 				Btn("OK", go, "OK").onClick.AddListener(u.DisableThis);
 				return go;
 			};
