@@ -26,6 +26,9 @@ public class RoundTests : HostTest
 	{
 		Play();
 		Assert.True(On("GunSelectionPanel"));
+		Game.Tap("GunSelection", "SelectGun", "MP5");
+		Game.Wait(1);
+		Assert.True(On("GunSelectionPanel"));
 		Assert.Equal("00:1:30", Timer);
 		Game.Tap("GunSelection", "SelectGun", "Rifle M20");
 		Game.Wait(2);
