@@ -26,12 +26,13 @@ public class MissionsTests : HostTest
 		Game.Tap("MissionSelection", "EquipAction");
 		Game.Wait(2);
 		Assert.Equal(1, Alpha("GunStore"));
+		int before = Out.ToString().Length;
 		Game.Tap("MissionSelection", "PlayGame");
 		Game.Wait(0.1f);
 		Assert.Equal(90f, PlayerPrefs.GetFloat("GPTime"));
 		Assert.Equal(("Chiefs", 1, 250, 12, 50), (PlayerPrefs.GetString("GPTarget"), PlayerPrefs.GetInt("GPChiefs"),
 			PlayerPrefs.GetInt("CashReward"), PlayerPrefs.GetInt("GoldReward"), PlayerPrefs.GetInt("XpReward")));
-		Assert.Contains("HideBanner", Out.ToString());
+		Assert.Contains("HideBanner 1 -> hidden", Out.ToString().Substring(before));
 		Loads();
 	}
 
@@ -57,7 +58,7 @@ public class MissionsTests : HostTest
 	public void WeaponStorePlayGoesThroughTheMissionScreen()
 	{
 		Launch();
-		Game.Tap("GunStoreUICnotroller", "PlayButtonPressed");
+		Game.Tap("WeaponStore", "PlayButtonPressed");
 		Game.Wait(0.1f);
 		Assert.Equal(250, PlayerPrefs.GetInt("CashReward"));
 		Loads();
