@@ -1,4 +1,5 @@
 // The round (jobs 16-19, 22) and the result screen back in the menu (job 17).
+using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -6,14 +7,14 @@ using P = UnityEngine.PlayerPrefs;
 
 public class RoundTests : HostTest
 {
-	// Starts the app, then the round as the mission screen does: its prefs, then the scene.
-	void Play(string season = "Glasgow", float time = 90, int level = 1, int comp = 2)
+	// Starts the app, then the open mission through the mission screen's Play; `menu` runs first
+	// in the menu, a positive `time` shortens the mission as it loads.
+	void Play(Action before = null, Action menu = null, float time = 0)
 	{
-		Launch();
-		P.SetString("GPSeason", season); P.SetString("GPSeries", "Primary"); P.SetFloat("GPTime", time);
-		P.SetString("GPTarget", "Chiefs"); P.SetInt("GPChiefs", 1); P.SetInt("CashReward", 250); P.SetInt("GoldReward", 12);
-		P.SetInt("XpReward", 50); P.SetInt(season + "Primary_Level", level); P.SetInt(season + "Primary_LevelComp", comp);
-		UnityEngine.SceneManagement.SceneManager.LoadScene("ModernArmySniper");
+		Launch(before);
+		if (menu != null) menu();
+		Game.Tap("MissionSelection", "PlayGame");
+		if (time > 0) P.SetFloat("GPTime", time);
 		Game.Wait(1);
 	}
 
@@ -87,8 +88,7 @@ public class RoundTests : HostTest
 	[Fact]
 	public void CompletingAnOlderLevelAgainKeepsTheProgress()
 	{
-		Play(level: 1, comp: 3);
-		P.SetString("Level_Completed", "true");
+		Play(() => { P.SetInt("GlasgowPrimary_LevelComp", 3); P.SetString("Level_Completed", "true"); }, () => Game.Tap("MissionSelection", "prevLevel"));
 		Game.Tap("GamePlayController", "LevelCompleted");
 		Game.Wait(10);
 		Assert.Equal(3, P.GetInt("GlasgowPrimary_LevelComp"));
@@ -140,7 +140,9 @@ public class RoundTests : HostTest
 		Assert.True(Get<Image>("BloodEffect").color.a > 0.9f);
 		Game.Wait(2);
 		Assert.True(Get<Image>("BloodEffect").color.a < 0.1f);
-		Assert.Equal(65, Game.Find("EnemyBullet").transform.position.z, 0);
+		var z = Game.Find("EnemyBullet").transform.position.z;
+		Game.Wait(1);
+		Assert.Equal(z - 10, Game.Find("EnemyBullet").transform.position.z, 1);
 		Game.Tap("EnemyBullet", "OnCollisionEnter", "Player");
 		Assert.Equal(95, Get<FPSPlayer>("Player").hitPoints);
 		Assert.False(On("EnemyBullet"));
@@ -185,7 +187,7 @@ public class RoundTests : HostTest
 	[Fact]
 	public void TheSnowSeasonDressesTheSceneAndKeysStepThePresets()
 	{
-		Play("Snow");
+		Play(() => P.SetString("snow", "unlocked"), () => Game.Tap("Seasons", "selectSeason", "snow"));
 		Assert.Equal("snow_ground", Get<MeshRenderer>("Ground").material.mainTexture.name);
 		Assert.Equal("snow", RenderSettings.skybox.name);
 		Assert.Equal(0.6f, Get<Light>("Directional Light").intensity);

@@ -20,8 +20,7 @@ namespace Host
 		static partial void RoundCore(Round r)
 		{
 			var canvas = r.Canvas;
-			var store = Go("GunStoreController").AddComponent<GunStoreController>();
-			store.AllGunsStat = RoundEach(5, i => new GunStoreController.GunStats { GunName = i < 4 ? RoundGuns[i] : "Grenade" });
+			ShopsController();
 
 			var gs = Ui("GunSelection", canvas).AddComponent<GunSelectionScript>();
 			var panel = gs.GunSelectionPanel = Ui("GunSelectionPanel", gs.gameObject);
