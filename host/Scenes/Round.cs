@@ -155,7 +155,6 @@ namespace Host
 			g.DoubleRewardBtn = Btn("DoubleRewardBtn", go, "Double Reward").gameObject;
 			g.CollectButtton = Btn("CollectBtn", go, "Collect").gameObject;
 			g.LvLParticles = Add<ParticleSystem>("LvLParticles", go);
-			g.LvLParticles.playOnAwake = false;
 			var box = g.messageBox = Ui("MessageBox", go, false);
 			var mb = box.AddComponent<MessageBoxZalrotro>();
 			box.AddComponent<AudioSource>();
