@@ -10,11 +10,8 @@ public class ShopsTests : HostTest
 	float Fill(string path) { return Get<Image>(path).fillAmount; }
 	string Dialogs() { return Game.Show("GameController"); }
 
-	// The skin panel clicks through ButtonClickActions, which the mission screens place in the scene.
 	void OpenSkins()
 	{
-		if (Object.FindObjectOfType<ButtonClickActions>() == null)
-			new GameObject("ButtonClickActions").AddComponent<ButtonClickActions>().gameObject.AddComponent<AudioSource>();
 		Game.Tap("WeaponStore", "OpenSkinPanel");
 		Game.Wait(0.1f);
 	}
