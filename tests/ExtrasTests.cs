@@ -98,9 +98,6 @@ public class ExtrasTests : HostTest
 		Game.Wait(0.5f);
 		Assert.False(Get<ParticleSystem>("GoldFx").isPlaying || Get<ParticleSystem>("CashFx").isPlaying);
 		Assert.True(Get<ParticleSystem>("EnergyFx/Sparks").isPlaying);
-		Game.Tap("MessageBoxZalrotro", "UpdateMessage", "Well done!");
-		Game.Wait(0.55f);
-		Assert.Equal("Well ", Text("MessageBoxZalrotro/Box/Text"));
 		var deer = Get<SkinnedMeshRenderer>("MainMenuDeer/DeerMesh");
 		Game.Tap("MainMenuDeer", "HideDeer");
 		Game.Tap("MainMenuDeer", "ShowDeer");
@@ -119,14 +116,18 @@ public class ExtrasTests : HostTest
 	}
 
 	[Fact]
-	public void MessageRetypesFromStartAndKeepsNewSpeed()
+	public void ResultMessageTypesAndRetypesFromStartWithNewSpeed()
 	{
-		Launch();
-		Get<MessageBoxZalrotro>("MessageBoxZalrotro").UpdateMessage("ab", 0.5f);
+		Launch(() => PlayerPrefs.SetString("GameStatus", "GameUp"));
+		var box = Get<GameUp>("GameUp Menu").messageBox.GetComponent<MessageBoxZalrotro>();
+		box.UpdateMessage("Well done!");
+		Game.Wait(0.55f);
+		Assert.Equal("Well ", box.messageBoxText.text);
+		box.UpdateMessage("ab", 0.5f);
 		Game.Wait(0.6f);
-		Game.Tap("MessageBoxZalrotro", "UpdateMessage", "xyz");
+		box.UpdateMessage("xyz");
 		Game.Wait(0.6f);
-		Assert.Equal("x", Text("MessageBoxZalrotro/Box/Text"));
+		Assert.Equal("x", box.messageBoxText.text);
 	}
 
 	[Fact]

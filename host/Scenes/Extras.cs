@@ -26,7 +26,6 @@ namespace Host
 			effects.GoldEffect = Add<ParticleSystem>("GoldFx", effects.gameObject);
 			effects.EnergyEffect = Add<ParticleSystem>("EnergyFx", effects.gameObject);
 			Add<ParticleSystem>("Sparks", effects.EnergyEffect.gameObject);
-			ExtrasMessageBox(canvas);
 
 			var board = Ui("LeaderboardManager", main).AddComponent<LeaderboardManager>();
 			board.hasServices = true;
@@ -50,16 +49,6 @@ namespace Host
 			var deer = Go("MainMenuDeer");
 			deer.AddComponent<MainMenuDeerShowHide>();
 			Go("DeerMesh", deer).AddComponent<SkinnedMeshRenderer>();
-		}
-
-		// The typing message box (GameUp's messageBox): the box itself stays off until a message comes.
-		public static GameObject ExtrasMessageBox(GameObject parent, bool active = true)
-		{
-			var mb = Ui("MessageBoxZalrotro", parent, active).AddComponent<MessageBoxZalrotro>();
-			mb.messageBox = Ui("Box", mb.gameObject, false);
-			mb.messageBox.AddComponent<AudioSource>().clip = Clip("type");
-			mb.messageBoxText = Txt("Text", mb.messageBox);
-			return mb.gameObject;
 		}
 
 		static RectTransform ExtrasRect(string name, GameObject parent, float w, float h)
