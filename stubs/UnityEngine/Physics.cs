@@ -9,7 +9,12 @@ namespace UnityEngine
 		void FixedUpdate() { transform.position += velocity * Time.deltaTime; }
 	}
 
-	public class ConstantForce : Behaviour { public Vector3 force; }
+	// Adds its world and local force to the body's velocity each step (mass 1), as Unity's does.
+	public class ConstantForce : Behaviour
+	{
+		public Vector3 force, relativeForce;
+		void FixedUpdate() { var rb = GetComponent<Rigidbody>(); if (rb != null) rb.velocity += (force + transform.rotation * relativeForce) * Time.deltaTime; }
+	}
 
 	public class Collision
 	{
