@@ -7,16 +7,13 @@ public class WildlifeTests : HostTest
 {
 	Animal Deer, Bear;
 
-	// A started round, as the mission screen leaves it.
+	// A round started through the mission screen, with the first gun.
 	void Round(string series = "rifle")
 	{
-		Launch(() =>
-		{
-			PlayerPrefs.SetString("CurrentSeries", series);
-			PlayerPrefs.SetString("GPSeason", "Glasgow"); PlayerPrefs.SetString("GPSeries", "Primary");
-			PlayerPrefs.SetFloat("GPTime", 90); PlayerPrefs.SetString("GPTarget", "Chiefs"); PlayerPrefs.SetInt("GPChiefs", 1);
-		});
-		UnityEngine.SceneManagement.SceneManager.LoadScene("ModernArmySniper");
+		Launch(() => PlayerPrefs.SetString("CurrentSeries", series));
+		Game.Tap("MissionSelection", "PlayGame");
+		Game.Wait(1);
+		Game.Tap("GunSelection", "SelectGun", "Rifle M20");
 		Game.Wait(0.5f);
 		Deer = Get<Animal>("Deer"); Bear = Get<Animal>("Bear");
 	}
@@ -56,11 +53,29 @@ public class WildlifeTests : HostTest
 	}
 
 	[Fact]
+	public void AnAlertedBearChargesAndEndsTheRound()
+	{
+		Round();
+		var player = GameObject.FindWithTag("Player").transform;
+		Animal.Alert = true;
+		Game.Wait(4.8f);
+		Assert.True(Playing(Bear, "run") && Bear.agent.destination != player.position);
+		WaitFor(() => Bear.agent.destination == player.position, 10);
+		Assert.InRange(Bear.agent.speed, 3, 6);
+		WaitFor(() => Playing(Bear, "attack"), 40);
+		Assert.InRange(Vector3.Distance(Bear.transform.position, player.position), 0, 3);
+		Assert.Equal(0, Bear.agent.speed);
+		Game.Wait(2.5f);
+		Assert.Equal("Game Over", Text("LevelStatus"));
+		Assert.Equal("GameOver", PlayerPrefs.GetString("GameStatus"));
+	}
+
+	[Fact]
 	public void BulletCameraFollowsTheShotToTheTarget()
 	{
 		Round();
 		var x = Get<SlomoSniperX>("Main Camera");
-		var target = Game.Find("Target").transform;
+		var target = Game.Find("Range/Target").transform;
 		var muzzle = x.transform.position + x.transform.forward;
 		var dir = (target.position - muzzle).normalized;
 		float d = Vector3.Distance(muzzle, target.position);
@@ -82,7 +97,7 @@ public class WildlifeTests : HostTest
 		WaitFor(() => Time.timeScale == 1, 120);
 		Assert.Contains("Last Step", Out.ToString());
 		Assert.InRange(Vector3.Distance(b.transform.position, target.position), 0, d / 10);
-		Game.Tap(b.name, "OnCollisionEnter", "Target");
+		Game.Tap(b.name, "OnCollisionEnter", "Range/Target");
 		Assert.False(b.gameObject.activeSelf);
 		Assert.Null(x.myCam.transform.parent);
 		Game.Wait(0.1f);
@@ -97,7 +112,7 @@ public class WildlifeTests : HostTest
 	{
 		Round();
 		var s = Get<SlowMotionEffect>("Main Camera");
-		var target = Game.Find("Target");
+		var target = Game.Find("Range/Target");
 		var muzzle = s.transform.position;
 		float d = Vector3.Distance(muzzle, target.transform.position);
 		s.MakeAction(target, d, target.transform.position, muzzle, (target.transform.position - muzzle).normalized);

@@ -11,7 +11,8 @@ namespace Host
 		{
 			var p = r.Player.transform.position;
 			WildlifeAnimal("Deer", Animal.Animals.Deer, p + new Vector3(20, 0, 30));
-			WildlifeAnimal("Bear", Animal.Animals.Bear, p + new Vector3(-25, 0, 35)).attackAnim = "attack";
+			var bear = WildlifeAnimal("Bear", Animal.Animals.Bear, p + new Vector3(-25, 0, 35));
+			bear.GetComponent<Animation>().AddClip(new AnimationClip(), bear.attackAnim = "attack");
 			var cam = r.Camera.gameObject;
 			cam.AddComponent<DepthOfField>();
 			cam.AddComponent<MotionBlur>();
@@ -37,7 +38,9 @@ namespace Host
 				new SlowMotionEffect.CameraSteps { Name = "Barrel", Percentage = 30, ScaleOfTime = 1, CameraSpeed = 1, CameraFOV = 40, CameraFOVSpeed = 1, isBlurEffect = true },
 				new SlowMotionEffect.CameraSteps { Name = "Flight", Percentage = 70, ScaleOfTime = 3, CameraSpeed = 5, CameraFOV = 60, CameraFOVSpeed = 1, isFocusEffect = true },
 			};
-			Go("Target").transform.position = r.Camera.transform.position + r.Camera.transform.forward * 200;
+			// The hit view unparents its target, so it stands in a parent (and `Range/Target` is
+			// told apart from the HUD's Target text).
+			Go("Target", Go("Range")).transform.position = r.Camera.transform.position + r.Camera.transform.forward * 200;
 		}
 
 		static Animal WildlifeAnimal(string name, Animal.Animals type, Vector3 at)
@@ -46,7 +49,7 @@ namespace Host
 			go.transform.position = at;
 			go.AddComponent<NavMeshAgent>();
 			var anim = go.AddComponent<Animation>();
-			foreach (var c in new[] { "walk", "run", "idle", "attack" }) anim.AddClip(new AnimationClip(), c);
+			foreach (var c in new[] { "walk", "run", "idle" }) anim.AddClip(new AnimationClip(), c);
 			var a = go.AddComponent<Animal>();
 			a.TypeOfAnimal = type;
 			a.isStop = true; // stands until its first move, 5 s in
