@@ -75,7 +75,7 @@ public class WildlifeTests : HostTest
 	{
 		Round();
 		var x = Get<SlomoSniperX>("Main Camera");
-		var target = Game.Find("Range/Target").transform;
+		var target = Game.Find("Target").transform;
 		var muzzle = x.transform.position + x.transform.forward;
 		var dir = (target.position - muzzle).normalized;
 		float d = Vector3.Distance(muzzle, target.position);
@@ -97,7 +97,7 @@ public class WildlifeTests : HostTest
 		WaitFor(() => Time.timeScale == 1, 120);
 		Assert.Contains("Last Step", Out.ToString());
 		Assert.InRange(Vector3.Distance(b.transform.position, target.position), 0, d / 10);
-		Game.Tap(b.name, "OnCollisionEnter", "Range/Target");
+		Game.Tap(b.name, "OnCollisionEnter", "Target");
 		Assert.False(b.gameObject.activeSelf);
 		Assert.Null(x.myCam.transform.parent);
 		Game.Wait(0.1f);
@@ -112,7 +112,7 @@ public class WildlifeTests : HostTest
 	{
 		Round();
 		var s = Get<SlowMotionEffect>("Main Camera");
-		var target = Game.Find("Range/Target");
+		var target = Game.Find("Target");
 		var muzzle = s.transform.position;
 		float d = Vector3.Distance(muzzle, target.transform.position);
 		s.MakeAction(target, d, target.transform.position, muzzle, (target.transform.position - muzzle).normalized);

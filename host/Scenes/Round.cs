@@ -52,7 +52,7 @@ namespace Host
 			var hud = Ui("Hud", canvas);
 			gpc.GameTimerTxt = Txt("Timer", hud, "00:1:30");
 			gpc.hitText = Txt("Hit", hud);
-			gpc.targetText = Txt("Target", hud);
+			gpc.targetText = Txt("TargetText", hud);
 			gpc.scoreTxt = Txt("Score", hud, "0");
 			gpc.progressTxt = Txt("Progress", hud);
 			gpc.GrenateButton = Btn("Grenade", hud).gameObject;

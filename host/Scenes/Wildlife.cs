@@ -38,9 +38,9 @@ namespace Host
 				new SlowMotionEffect.CameraSteps { Name = "Barrel", Percentage = 30, ScaleOfTime = 1, CameraSpeed = 1, CameraFOV = 40, CameraFOVSpeed = 1, isBlurEffect = true },
 				new SlowMotionEffect.CameraSteps { Name = "Flight", Percentage = 70, ScaleOfTime = 3, CameraSpeed = 5, CameraFOV = 60, CameraFOVSpeed = 1, isFocusEffect = true },
 			};
-			// The hit view unparents its target, so it stands in a parent (and `Range/Target` is
+			// The hit view unparents its target, so it stands in a parent (and `Target` is
 			// told apart from the HUD's Target text).
-			Go("Target", Go("Range")).transform.position = r.Camera.transform.position + r.Camera.transform.forward * 200;
+			Go("Target").transform.position = r.Camera.transform.position + r.Camera.transform.forward * 200;
 		}
 
 		static Animal WildlifeAnimal(string name, Animal.Animals type, Vector3 at)
