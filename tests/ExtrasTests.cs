@@ -21,10 +21,8 @@ public class ExtrasTests : HostTest
 			"showInterstitial Default -> not cached", "showRewardedVideo Default -> not cached", "RESULT: False Product ID: cp_1", "ShareMedia Game | Hunt deer" })
 			Assert.Contains(s, o);
 		Assert.DoesNotContain("Advertisement.Show", o);
-		// UIManager lives on the mission screen (another area); without it, its purchase path is called as it calls it.
-		var ui = Object.FindObjectOfType<UIManager>();
-		if (ui != null) { Game.Tap(Host.Game.PathOf(ui.gameObject), "RemeveAds"); Game.Tap(Host.Game.PathOf(ui.gameObject), "UnlockAll"); }
-		else { IntegrationManager.Instance.Purchase_NonConsumable("remove_ads"); IntegrationManager.Instance.Purchase_NonConsumable("unlock_all"); }
+		Game.Tap("MissionSelection", "RemeveAds");
+		Game.Tap("MissionSelection", "UnlockAll");
 		Assert.Contains("Purchase remove_ads -> unpaid", Out.ToString());
 		Assert.Contains("Purchase unlock_all -> unpaid", Out.ToString());
 		Assert.Equal("false", PlayerPrefs.GetString("RemoveAds"));
