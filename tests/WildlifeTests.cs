@@ -29,7 +29,7 @@ public class WildlifeTests : HostTest
 	public void AnimalsWalkRestAndFleeWhenAlerted()
 	{
 		Round();
-		WaitFor(() => !Deer.isStop && !Bear.isStop, 6);
+		WaitFor(() => !Deer.isStop && !Bear.isStop && Bear.agent.remainingDistance > 5, 12);
 		Game.Wait(Game.FrameTime);
 		Assert.True(Playing(Deer, "walk") && Playing(Bear, "walk"));
 		Assert.Equal(0.4f, Deer.agent.speed);
