@@ -35,8 +35,8 @@ namespace Host
 
 			var more = Ui("LoadAssets", m.Menus["MoreGames"]).AddComponent<LoadAssets>();
 			more.URL = new[] { "https://games.example/icon_1.png", "https://games.example/icon_2.png" };
-			more.Panel = ExtrasRect("Panel", more.gameObject, 600, 400);
-			more.Cell = ExtrasRect("Cell", more.gameObject, 200, 200);
+			more.Panel = Sized(Ui("Panel", more.gameObject), 600, 400).GetComponent<RectTransform>();
+			more.Cell = Sized(Ui("Cell", more.gameObject), 200, 200).GetComponent<RectTransform>();
 			more.Feature = Img("Feature", more.gameObject);
 			more.ItemPrefeb = Prefab("MoreGamesItem", go => { go.AddComponent<Image>(); go.AddComponent<Button>(); });
 
@@ -49,14 +49,6 @@ namespace Host
 			var deer = Go("MainMenuDeer");
 			deer.AddComponent<MainMenuDeerShowHide>();
 			Go("DeerMesh", deer).AddComponent<SkinnedMeshRenderer>();
-		}
-
-		static RectTransform ExtrasRect(string name, GameObject parent, float w, float h)
-		{
-			var rt = Ui(name, parent).GetComponent<RectTransform>();
-			rt.offsetMin = new Vector2(-w / 2, -h / 2);
-			rt.offsetMax = new Vector2(w / 2, h / 2);
-			return rt;
 		}
 
 		static partial void RoundExtras(Round r)

@@ -58,6 +58,15 @@ namespace Host
 			return b;
 		}
 
+		// A centred rect of that width and height.
+		public static GameObject Sized(GameObject go, float width, float height)
+		{
+			var rt = go.GetComponent<RectTransform>();
+			rt.offsetMin = new Vector2(-width / 2, -height / 2);
+			rt.offsetMax = new Vector2(width / 2, height / 2);
+			return go;
+		}
+
 		public static CanvasGroup Group(string name, GameObject parent, float alpha = 0)
 		{
 			var g = Add<CanvasGroup>(name, parent);

@@ -25,7 +25,7 @@ namespace Host
 			ui.CoinSound = Clip("CoinSound");
 			m.Canvas.AddComponent<CheckDailyBonuns>().DailyBonus = bonus;
 
-			var daily = TasksSized(m.Tasks["daily_tasks"], 300, 200).AddComponent<DailyTasks>();
+			var daily = Sized(m.Tasks["daily_tasks"], 600, 400).AddComponent<DailyTasks>();
 			daily.day = Txt("day", daily.gameObject);
 			daily.itemPrefab = Prefab("DailyTaskItem", go =>
 			{
@@ -36,7 +36,7 @@ namespace Host
 				r.clicked = Clip("clicked"); r.Completed = Clip("completed"); r.Collected = Clip("collected");
 			});
 
-			var ach = TasksSized(m.Tasks["achievements"], 300, 200).AddComponent<GameAchievement>();
+			var ach = Sized(m.Tasks["achievements"], 600, 400).AddComponent<GameAchievement>();
 			ach.itemPrefab = Prefab("AchievementItem", go =>
 			{
 				var r = go.AddComponent<GameAchievementComponents>();
@@ -48,18 +48,10 @@ namespace Host
 			Go("TapJoy_Controller").AddComponent<TapJoy_Controller>();
 		}
 
-		static GameObject TasksSized(GameObject go, float w, float h)
-		{
-			var rt = go.GetComponent<RectTransform>();
-			rt.offsetMin = new Vector2(-w, -h);
-			rt.offsetMax = new Vector2(w, h);
-			return go;
-		}
-
 		// One list row: title, reward text and icon, progress text and bar, the action button.
 		static void TasksRow(GameObject go, out Text title, out Text reward, out Image icon, out Text status, out Image bar, out Button btn)
 		{
-			TasksSized(go, 300, 50).AddComponent<AudioSource>();
+			Sized(go, 600, 100).AddComponent<AudioSource>();
 			title = Txt("Title", go);
 			reward = Txt("Reward", go);
 			icon = Img("RewardIcon", go);
