@@ -266,12 +266,17 @@ public class GunStoreUICnotroller : MonoBehaviour {
         }
         if (CurrentGunName.Equals("Grenade"))
         {
-            if (GunStoreController.Instance.CashToBuyGrenade <= PlayerPrefs.GetInt("total_cash"))
+            if (ref_GameController.buyFromCash(GunStoreController.Instance.CashToBuyGrenade))
             {
                 int _count = GunStoreController.Instance.GetGrenadeCount();
-                
-                
+                PlayerPrefs.SetInt("GrenadeCount", _count + GunStoreController.Instance.GrenadeCount);
+                UpdateCurrentGunUI(CurrentGunName);
+                GrenadePurchasePopUp();
                 UpdateCashText();
+            }
+            else
+            {
+                OpenNotEnoughMoney();
             }
         }
         else
@@ -323,7 +328,17 @@ public void AddGunTime()
 
             if (gun.GunName.Equals(CurrentGunName))
             {
-
+                if (ref_GameController.buyFromCash(gun.CashToBuyTime))
+                {
+                    PlayerPrefs.SetFloat(gun.GunName + "_Time", GunStoreController.Instance.GetGunTime(gun.GunName) + gun.TotalBuyTime);
+                    SelectedItemName = gun.GunName;
+                    UpdateCurrentGunUI(CurrentGunName);
+                    OpenPurchaseTime();
+                }
+                else
+                {
+                    OpenNotEnoughMoney();
+                }
             }
 
 

@@ -171,7 +171,7 @@ public class StoreMangerDirect : MonoBehaviour
         {
             case 0:
                 // GetInt returns 0 for a missing key, so an unset key reads as not owned.
-                if (PlayerPrefs.GetInt("Gun_" + index) == 0 && index == 0)
+                if (PlayerPrefs.GetInt("gun_" + index) == 0 && index == 0)
                 {
                     priceText.text = "equipped";
                 }
@@ -182,7 +182,7 @@ public class StoreMangerDirect : MonoBehaviour
                 }
                 break;
             case 1:
-                if ((PlayerPrefs.GetInt("Gun_" + index) == 0) && (index == 1))
+                if ((PlayerPrefs.GetInt("gun_" + index) == 0) && (index == 1))
                 {
                     if (Zalrotro.IntegrationManager.Instance)
                     {
@@ -207,7 +207,7 @@ public class StoreMangerDirect : MonoBehaviour
 
                 break;
             case 2:
-                if ((PlayerPrefs.GetInt("Gun_" + index) == 0) && (index == 2))
+                if ((PlayerPrefs.GetInt("gun_" + index) == 0) && (index == 2))
                 {
                     if (Zalrotro.IntegrationManager.Instance)
                     {
@@ -232,7 +232,7 @@ public class StoreMangerDirect : MonoBehaviour
 
                 break;
             case 3:
-                if ((PlayerPrefs.GetInt("Gun_" + index) == 0) && (index == 3))
+                if ((PlayerPrefs.GetInt("gun_" + index) == 0) && (index == 3))
                 {
                     if (Zalrotro.IntegrationManager.Instance)
                     {
@@ -257,7 +257,7 @@ public class StoreMangerDirect : MonoBehaviour
 
                 break;
             case 4:
-                if ((PlayerPrefs.GetInt("Gun4") == 0) && (index == 4))
+                if ((PlayerPrefs.GetInt("gun_" + index) == 0) && (index == 4))
                 {
                     if (Zalrotro.IntegrationManager.Instance)
                     {

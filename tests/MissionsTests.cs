@@ -23,9 +23,10 @@ public class MissionsTests : HostTest
 		Assert.Equal(1 / 3f, Get<UnityEngine.UI.Image>(MS + "StatusBar").fillAmount, 3);
 		Game.Tap("MissionSelection", "nextLevel");
 		Assert.Equal("1/3", Text(MS + "Level"));
+		Game.Tap("GunStore", "openGunName", "M4");
 		Game.Tap("MissionSelection", "EquipAction");
 		Game.Wait(2);
-		Assert.Equal(1, Alpha("GunStore"));
+		Assert.Equal((1f, "MP5", "500"), (Alpha("GunStore"), Text("GunStore/GunName"), Text("GunStore/GunPrice")));
 		int before = Out.ToString().Length;
 		Game.Tap("MissionSelection", "PlayGame");
 		Game.Wait(0.1f);

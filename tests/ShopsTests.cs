@@ -20,22 +20,22 @@ public class ShopsTests : HostTest
 	public void GunShopBuysEquipsAndRefuses()
 	{
 		Launch();
-		Assert.Equal("MP5", Text("StorePage/GunName"));
-		Assert.Equal("500", Text("StorePage/GunPrice"));
-		Assert.Equal(new[] { 0.3f, 0.6f, 0.4f, 0.5f }, new[] { "Clip", "Accuracy", "Damage", "Range" }.Select(b => Fill("StorePage/" + b + "Bar")));
-		Assert.Equal("buy", Sprite("StorePage/BuyButton"));
-		Game.Tap("StorePage", "buyGun");
+		Assert.Equal("MP5", Text("GunStore/GunName"));
+		Assert.Equal("500", Text("GunStore/GunPrice"));
+		Assert.Equal(new[] { 0.3f, 0.6f, 0.4f, 0.5f }, new[] { "Clip", "Accuracy", "Damage", "Range" }.Select(b => Fill("GunStore/" + b + "Bar")));
+		Assert.Equal("buy", Sprite("GunStore/BuyButton"));
+		Game.Tap("GunStore", "buyGun");
 		Assert.Equal(500, PlayerPrefs.GetInt("total_cash"));
 		Assert.Equal("Congratulations!", Text("DialogBox(Clone)/Title"));
 		Assert.Equal("purchased", PlayerPrefs.GetString("MP5_status"));
-		Assert.Equal("equip", Sprite("StorePage/BuyButton"));
-		Game.Tap("StorePage", "buyGun");
-		Assert.Equal("equipped", Sprite("StorePage/BuyButton"));
+		Assert.Equal("equip", Sprite("GunStore/BuyButton"));
+		Game.Tap("GunStore", "buyGun");
+		Assert.Equal("equipped", Sprite("GunStore/BuyButton"));
 		Assert.Equal("MP5", PlayerPrefs.GetString("Rifle_CurrentGunName"));
-		Game.Tap("StorePage", "buyGun");
+		Game.Tap("GunStore", "buyGun");
 		Assert.Contains("Text \"Already Equiped\"", Dialogs());
-		Game.Tap("StorePage", "openGunName", "M4");
-		Game.Tap("StorePage", "buyGun");
+		Game.Tap("GunStore", "openGunName", "M4");
+		Game.Tap("GunStore", "buyGun");
 		Assert.Equal("Insufficient Cash", Text("NotEnoughCash/Title"));
 		Assert.Equal(500, PlayerPrefs.GetInt("total_cash"));
 	}
@@ -44,20 +44,20 @@ public class ShopsTests : HostTest
 	public void GunShopGoldAndOwnedGunsAcrossLaunches()
 	{
 		Launch(() => PlayerPrefs.SetInt("total_gold", 40));
-		Game.Tap("StorePage", "openGunName", "AK47");
-		Assert.Equal("gold", Sprite("StorePage/PriceIcon"));
-		Game.Tap("StorePage", "buyGun");
+		Game.Tap("GunStore", "openGunName", "AK47");
+		Assert.Equal("gold", Sprite("GunStore/PriceIcon"));
+		Game.Tap("GunStore", "buyGun");
 		Assert.Equal("Insufficient Gold", Text("NotEnoughGold/Title"));
 		PlayerPrefs.SetInt("total_gold", 60);
-		Game.Tap("StorePage", "buyGun");
+		Game.Tap("GunStore", "buyGun");
 		Assert.Equal(10, PlayerPrefs.GetInt("total_gold"));
-		Game.Tap("StorePage", "openGunName", "Rifle M20"); // no rifle of that name: AK47 stays
-		Assert.Equal("AK47", Text("StorePage/GunName"));
+		Game.Tap("GunStore", "openGunName", "Rifle M20"); // no rifle of that name: AK47 stays
+		Assert.Equal("AK47", Text("GunStore/GunName"));
 		Relaunch();
-		Assert.Equal("MP5", Text("StorePage/GunName"));
-		Assert.Equal("buy", Sprite("StorePage/BuyButton"));
-		Game.Tap("StorePage", "openGunName", "AK47");
-		Assert.Equal("equip", Sprite("StorePage/BuyButton"));
+		Assert.Equal("MP5", Text("GunStore/GunName"));
+		Assert.Equal("buy", Sprite("GunStore/BuyButton"));
+		Game.Tap("GunStore", "openGunName", "AK47");
+		Assert.Equal("equip", Sprite("GunStore/BuyButton"));
 	}
 
 	[Fact]
@@ -72,9 +72,15 @@ public class ShopsTests : HostTest
 		for (int i = 0; i < 4; i++) Game.Tap("WeaponStore", "RightSelectionPressed");
 		Assert.Equal("PAY $ 100 FOR 2 Grenade", Text(W + "Price"));
 		Assert.Equal("Total 0", Text(W + "RemainingTime"));
+		Game.Tap("WeaponStore", "BuyGun");
+		Assert.Equal((900, 2, "Total 2"), (PlayerPrefs.GetInt("total_cash"), PlayerPrefs.GetInt("GrenadeCount"), Text(W + "RemainingTime")));
+		Assert.Equal("2 Grenade have been added into your inventory!", Text("PurchaseTimeUp/ItemName"));
 		Assert.Null(Game.Find(W + "RightArrow"));
 		for (int i = 0; i < 4; i++) Game.Tap("WeaponStore", "LeftSelectionPressed");
 		Assert.Equal("Rifle M20", Text(W + "GunName"));
+		Game.Tap("WeaponStore", "AddGunTime");
+		Assert.Equal((700, 600f, "REMAINING 10:00"), (PlayerPrefs.GetInt("total_cash"), PlayerPrefs.GetFloat("Rifle M20_Time"), Text(W + "RemainingTime")));
+		Assert.Equal("WEAPON PLAY TIME ADDED ON Rifle M20", Text("PurchaseTimeUp/ItemName"));
 		Game.Tap("WeaponStore", "BuyGun");
 		Game.Wait(0.2f);
 		Assert.Contains("Purchase Gun_0 -> unpaid", Out.ToString());
@@ -92,8 +98,15 @@ public class ShopsTests : HostTest
 	[Fact]
 	public void WeaponStoreTimeAndUnlockAll()
 	{
-		Launch(() => PlayerPrefs.SetFloat("Rifle M20_Time", 125));
+		Launch(() => { PlayerPrefs.SetFloat("Rifle M20_Time", 125); PlayerPrefs.SetInt("total_cash", 50); });
 		Assert.Equal("REMAINING 02:05", Text("WeaponStore/RemainingTime"));
+		Game.Tap("WeaponStore", "AddGunTime");
+		Assert.NotNull(Game.Find("NotEnoughMoney"));
+		Game.Tap("WeaponStore", "DisableThis");
+		for (int i = 0; i < 4; i++) Game.Tap("WeaponStore", "RightSelectionPressed");
+		Game.Tap("WeaponStore", "BuyGun");
+		Assert.NotNull(Game.Find("NotEnoughMoney"));
+		Assert.Equal((50, 125f, 0), (PlayerPrefs.GetInt("total_cash"), PlayerPrefs.GetFloat("Rifle M20_Time"), PlayerPrefs.GetInt("GrenadeCount")));
 		Relaunch(() => PlayerPrefs.SetString("UnlockAll", "Secessfull"));
 		Assert.Equal(50000000, PlayerPrefs.GetFloat("Rifle SVD_Time"));
 		Assert.Equal("Done", PlayerPrefs.GetString("UnlockWeapon"));
@@ -159,6 +172,7 @@ public class ShopsTests : HostTest
 	{
 		Launch();
 		Assert.Equal("equipped", Text("DirectStore/Price"));
+		Assert.Equal(("60%", 0.7f), (Text("DirectStore/Damage"), Fill("DirectStore/RangeFiller")));
 		Game.Tap("DirectStore", "RightSelectionPressed");
 		Assert.Equal("Rifle SVD", Text("DirectStore/GunName"));
 		Assert.Equal("70%", Text("DirectStore/Damage"));
@@ -169,6 +183,10 @@ public class ShopsTests : HostTest
 		Game.Wait(0.2f);
 		Assert.Contains("Purchase gun_1 -> unpaid", Out.ToString());
 		Assert.False(PlayerPrefs.HasKey("gun_1"));
+		PlayerPrefs.SetInt("gun_1", 1);
+		Game.Tap("DirectStore", "LeftSelectionPressed");
+		Game.Tap("DirectStore", "RightSelectionPressed");
+		Assert.Equal("equipped", Text("DirectStore/Price"));
 	}
 
 	[Fact]

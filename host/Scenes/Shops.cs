@@ -1,7 +1,7 @@
 // The shops of the MainMenuNew scene: GameDataReader and GunStoreController on their own objects,
-// the gun shop (GunStore on StorePage), the weapon store `WeaponStore` with its popups and its
-// `SkinPanel` (GunSkinUI) on the GunStore menu, the direct store `DirectStore` on SkinPage and the
-// in-app packs `InappStore` on StorePage.
+// the gun shop (GunStore on the GunStore menu, which UIManager.EquipAction opens), the weapon store
+// `WeaponStore` with its popups and its `SkinPanel` (GunSkinUI) on the same menu, the direct store
+// `DirectStore` on SkinPage and the in-app packs `InappStore` on StorePage.
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -15,10 +15,10 @@ namespace Host
 		static partial void MenuShops(Menu m)
 		{
 			Go("GameDataReader").AddComponent<GameDataReader>();
-			ShopsController();
-			ShopsGunStore(m.Menus["StorePage"]);
+			var c = ShopsController();
+			ShopsGunStore(m.Menus["GunStore"]);
 			ShopsSkins(m.Menus["GunStore"], ShopsWeaponStore(m.Menus["GunStore"]));
-			ShopsDirect(m.Menus["SkinPage"]);
+			ShopsDirect(m.Menus["SkinPage"], c.AllGunsStat[0]);
 			ShopsInapp(m.Menus["StorePage"]);
 		}
 
@@ -130,7 +130,8 @@ namespace Host
 			s.PurchaseSprite = Array.ConvertAll(s.WeaponArray, w => Spr(w.name + " skin"));
 		}
 
-		static void ShopsDirect(GameObject menu)
+		// The stats start on the first gun's values, as the built scene holds them.
+		static void ShopsDirect(GameObject menu, GunStoreController.GunStats s)
 		{
 			var p = Ui("DirectStore", menu);
 			var d = p.AddComponent<StoreMangerDirect>();
@@ -140,6 +141,8 @@ namespace Host
 			d.FireRateText = t[0]; d.DamageText = t[1]; d.CapacitText = t[2]; d.RangeText = t[3];
 			d.RemainingTimeText = t[4]; d.GunNameText = t[5]; d.priceText = t[6];
 			t[5].text = ShopsGuns[0];
+			t[0].text = s.FireRate + "%"; t[1].text = s.Damage + "%"; t[2].text = s.Capacity + "%"; t[3].text = s.Range + "%";
+			f[0].fillAmount = s.Damage / 100f; f[1].fillAmount = s.FireRate / 100f; f[2].fillAmount = s.Capacity / 100f; f[3].fillAmount = s.Range / 100f;
 			d.DamageFiller = f[0]; d.FireRateFiller = f[1]; d.CapacityFiller = f[2]; d.RangeFiller = f[3];
 			d.leftArrow = a[0]; d.rightArrow = a[1];
 			d.HideBuyButton = Btn("BuyButton", p, "BUY").gameObject;
