@@ -175,6 +175,21 @@ namespace Host
 			Engine.Frame();
 		}
 
+		// What the weapon's shot (the FPS kit's, not in the project) does at OBJECT: the animals are
+		// alerted, and the main camera's bullet camera SCRIPT flies a bullet from a muzzle just in
+		// front of the camera to the object.
+		public void Shoot(string obj, string script = null)
+		{
+			var go = Need(obj);
+			var cam = Camera.main.transform;
+			Vector3 muzzle = cam.position + cam.forward, at = go.transform.position, dir = (at - muzzle).normalized;
+			float d = Vector3.Distance(muzzle, at);
+			Animal.Alert = true;
+			if (script == null || script == "SlomoSniperX") cam.GetComponent<SlomoSniperX>().MakeAction(go, d, at, muzzle, dir);
+			else if (script == "SlowMotionEffect") cam.GetComponent<SlowMotionEffect>().MakeAction(go, d, at, muzzle, dir);
+			else throw new ArgumentException("no bullet camera " + script);
+		}
+
 		// One line per active GameObject below OBJECT (all roots when omitted).
 		public string Show(string obj = null)
 		{
@@ -189,6 +204,7 @@ namespace Host
 					else if (c is CanvasGroup cg) sb.Append(" alpha " + F(cg.alpha));
 					else if (c is Button b) sb.Append(" Button " + (b.interactable ? "interactable" : "not interactable"));
 					else if (c is ParticleSystem ps && ps.isPlaying) sb.Append(" playing");
+					else if (c is Camera cam) sb.Append(cam.enabled ? " camera on" : " camera off");
 				}
 				var t = go.transform;
 				if (t.position != Vector3.zero) sb.Append(" position " + t.position);

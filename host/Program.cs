@@ -38,6 +38,7 @@ namespace Host
 					var n = line.Substring(4).Split(' ', StringSplitOptions.RemoveEmptyEntries);
 					game.Drag(float.Parse(n[0]), float.Parse(n[1]), float.Parse(n[2]), float.Parse(n[3]));
 					break;
+				case "shoot": game.Shoot(a, b.Length > 0 ? b : null); break;
 				case "show": Console.Write(game.Show(a.Length > 0 ? a : null)); break;
 				case "quit": game.Quit(); break;
 				default: Console.WriteLine("unknown command " + cmd); break;

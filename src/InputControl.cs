@@ -214,13 +214,15 @@ public class InputControl : MonoBehaviour {
 	}
 
 	void OnEnable(){
-		// The handler is added here and taken off in OnDisable so repeated enable cycles do not
+		// The handlers are added here and taken off in OnDisable so repeated enable cycles do not
 		// stack subscriptions; ref_GunSelectionScript must already be set, which Awake does.
 		ref_GunSelectionScript.WPN_Expired += RemoveWeaponFromList;
+		ref_GunSelectionScript.GunSelectionClicked += SetInitailReferences;
 	}
 
 	void OnDisable(){
 		ref_GunSelectionScript.WPN_Expired -= RemoveWeaponFromList;
+		ref_GunSelectionScript.GunSelectionClicked -= SetInitailReferences;
 	}
 
 	/// <summary>

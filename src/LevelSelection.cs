@@ -159,9 +159,7 @@ public class LevelSelection : MonoBehaviour
                 setValues(name);
                 PlayerPrefs.SetString("GPSeason", "Spring");
                 GC.OpenMenu("LevelSelection");
-                // The saved completed-level count minus one is passed on; with nothing saved
-                // GetInt returns 0, so -1 is sent.
-                uiManager.DrawUI("Spring", "Sniper", PlayerPrefs.GetInt("SpringSniper_LevelComp") - 1);
+                uiManager.Draw("Sniper");
             }
         }
         else if (name == "snow")
@@ -177,7 +175,7 @@ public class LevelSelection : MonoBehaviour
                 setValues(name);
                 PlayerPrefs.SetString("GPSeason", "Snow");
                 GC.OpenMenu("LevelSelection");
-                uiManager.DrawUI("Snow", "Sniper", PlayerPrefs.GetInt("SnowSniper_LevelComp") - 1);
+                uiManager.Draw("Sniper");
             }
         }
         else if (name == "autumn")
@@ -193,7 +191,7 @@ public class LevelSelection : MonoBehaviour
                 setValues(name);
                 PlayerPrefs.SetString("GPSeason", "Autumn");
                 GC.OpenMenu("LevelSelection");
-                uiManager.DrawUI("Autumn", "Sniper", PlayerPrefs.GetInt("AutumnSniper_LevelComp") - 1);
+                uiManager.Draw("Sniper");
             }
         }
     }

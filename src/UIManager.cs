@@ -100,6 +100,9 @@ public class UIManager : MonoBehaviour
                     PlayerPrefs.SetInt("GlasgowSupport_LevelComp",2);
                }
 
+        foreach (string season in new[] { "Spring", "Snow", "Autumn" })
+            if (!PlayerPrefs.HasKey(season + "Sniper_LevelComp")) PlayerPrefs.SetInt(season + "Sniper_LevelComp", 2);
+
         if (!PlayerPrefs.HasKey("GlasgowPrimary_Level"))
         {
              PlayerPrefs.SetInt("GlasgowPrimary_Level",1);

@@ -65,7 +65,7 @@ public class MissionsTests : HostTest
 	}
 
 	[Fact]
-	public void SeasonsShowSpringAndLockSnow()
+	public void SeasonsShowSpringWithItsLevelAndLockSnow()
 	{
 		Launch();
 		Assert.Equal(new[] { "25° C", "5 KM", "10 %", "40 %" }, new[] { "Temperature", "Visibility", "Fog", "Humidity" }.Select(n => Text("Seasons/" + n)));
@@ -75,6 +75,7 @@ public class MissionsTests : HostTest
 		Game.Click("Seasons/Spring");
 		Game.Wait(2);
 		Assert.Equal(("Spring", 1f), (PlayerPrefs.GetString("GPSeason"), Alpha("LevelSelection")));
+		Assert.Equal(("Spring", "1/2", "Kill 1 chiefs"), (Text(MS + "Season"), Text(MS + "Level"), Text(MS + "Objective")));
 	}
 
 	[Fact]

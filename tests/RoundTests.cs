@@ -35,6 +35,7 @@ public class RoundTests : HostTest
 		Game.Wait(2);
 		Assert.False(On("GunSelectionPanel"));
 		Assert.Equal("00:1:28", Timer);
+		Assert.Equal("Rifle M20", Get<InputControl>("Player").GetGunName());
 		Game.Tap("GamePlayController", "Hud", "pause");
 		Game.Wait(2);
 		Assert.Equal(0, Time.timeScale);
@@ -185,7 +186,7 @@ public class RoundTests : HostTest
 	}
 
 	[Fact]
-	public void TheSnowSeasonDressesTheSceneAndKeysStepThePresets()
+	public void TheSnowSeasonDressesTheSceneKeysStepThePresetsAndItsLevelIsCompleted()
 	{
 		Play(() => P.SetString("snow", "unlocked"), () => Game.Tap("Seasons", "selectSeason", "snow"));
 		Assert.Equal("snow_ground", Get<MeshRenderer>("Ground").material.mainTexture.name);
@@ -195,5 +196,9 @@ public class RoundTests : HostTest
 		Game.Key("Alpha2");
 		Assert.Equal("spring_ground", Get<MeshRenderer>("Ground").material.mainTexture.name);
 		Assert.Equal("spring_dusk", RenderSettings.skybox.name);
+		Game.Tap("GunSelection", "SelectGun", "Rifle M20");
+		Game.Tap("GamePlayController", "LevelCompleted");
+		Game.Wait(12);
+		Assert.True(On("GameController/GameUp Menu"));
 	}
 }

@@ -38,6 +38,7 @@ public class WildlifeTests : HostTest
 		var dest = Bear.agent.destination;
 		WaitFor(() => Bear.isStop, 40);
 		Assert.InRange(Vector3.Distance(Bear.transform.position, dest), 0, 5);
+		Assert.Equal(0, dest.y);
 		Game.Wait(4.8f);
 		Assert.True(Playing(Bear, "idle") && Bear.agent.speed == 0);
 		WaitFor(() => !Bear.isStop, 1);
@@ -53,14 +54,15 @@ public class WildlifeTests : HostTest
 	}
 
 	[Fact]
-	public void AnAlertedBearChargesAndEndsTheRound()
+	public void AShotAtTheDeerAlertsItAndTheBearChargesAndEndsTheRound()
 	{
 		Round();
 		var player = GameObject.FindWithTag("Player").transform;
-		Animal.Alert = true;
-		Game.Wait(4.8f);
-		Assert.True(Playing(Bear, "run") && Bear.agent.destination != player.position);
-		WaitFor(() => Bear.agent.destination == player.position, 10);
+		Game.Shoot("Deer");
+		Game.Wait(5);
+		Assert.True(Playing(Deer, "run") && Playing(Bear, "run") && Bear.agent.destination != player.position);
+		Assert.InRange(Deer.agent.speed, 2.5f, 3.5f);
+		WaitFor(() => Bear.agent.destination == player.position, 80);
 		Assert.InRange(Bear.agent.speed, 3, 6);
 		WaitFor(() => Playing(Bear, "attack"), 40);
 		Assert.InRange(Vector3.Distance(Bear.transform.position, player.position), 0, 3);
@@ -79,7 +81,7 @@ public class WildlifeTests : HostTest
 		var muzzle = x.transform.position + x.transform.forward;
 		var dir = (target.position - muzzle).normalized;
 		float d = Vector3.Distance(muzzle, target.position);
-		x.MakeAction(target.gameObject, d, target.position, muzzle, dir);
+		Game.Shoot("Target");
 		var b = Object.FindObjectOfType<SlomoBullet>();
 		Assert.Equal(muzzle, b.transform.position);
 		Assert.InRange((b.transform.forward - dir).magnitude, 0, 1e-3f);
@@ -112,17 +114,15 @@ public class WildlifeTests : HostTest
 	{
 		Round();
 		var s = Get<SlowMotionEffect>("Main Camera");
-		var target = Game.Find("Target");
-		var muzzle = s.transform.position;
-		float d = Vector3.Distance(muzzle, target.transform.position);
-		s.MakeAction(target, d, target.transform.position, muzzle, (target.transform.position - muzzle).normalized);
+		float d = Vector3.Distance(s.transform.position + s.transform.forward, Game.Find("Target").transform.position);
+		Game.Shoot("Target", "SlowMotionEffect");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(d * 0.3f, s.StepsOfCamera[0].DistanceOfStep, 3);
 		WaitFor(() => s.index == 1, 2);
 		Assert.InRange(s.coveredDistance, d * 0.3f, d * 0.7f);
 		Assert.Equal(1f, Time.timeScale);
 		s.distanceBaseOrTimeBase = false;
-		s.MakeAction(target, d, target.transform.position, muzzle, (target.transform.position - muzzle).normalized);
+		Game.Shoot("Target", "SlowMotionEffect");
 		Assert.Equal(d / 250 / s.ActionTime, Time.timeScale, 4);
 		Assert.Equal(0, s.index);
 		Game.Wait(0.9f);

@@ -38,8 +38,7 @@ namespace Host
 				new SlowMotionEffect.CameraSteps { Name = "Barrel", Percentage = 30, ScaleOfTime = 1, CameraSpeed = 1, CameraFOV = 40, CameraFOVSpeed = 1, isBlurEffect = true },
 				new SlowMotionEffect.CameraSteps { Name = "Flight", Percentage = 70, ScaleOfTime = 3, CameraSpeed = 5, CameraFOV = 60, CameraFOVSpeed = 1, isFocusEffect = true },
 			};
-			// The hit view unparents its target, so it stands in a parent (and `Target` is
-			// told apart from the HUD's Target text).
+			// What the shots aim at, 200 ahead of the camera.
 			Go("Target").transform.position = r.Camera.transform.position + r.Camera.transform.forward * 200;
 		}
 

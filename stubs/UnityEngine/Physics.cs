@@ -30,11 +30,11 @@ namespace UnityEngine
 
 	public static class NavMesh
 	{
-		// There is no mesh: every point is on it.
+		// The mesh is the flat ground y = 0: the nearest point of it, found when within maxDistance.
 		public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
 		{
-			hit = new NavMeshHit { position = sourcePosition };
-			return true;
+			hit = new NavMeshHit { position = new Vector3(sourcePosition.x, 0, sourcePosition.z) };
+			return Mathf.Abs(sourcePosition.y) <= maxDistance;
 		}
 	}
 
