@@ -1,4 +1,4 @@
-// The start: `dotnet run --project host [-- --data DIR]`, then one command a line on standard input.
+// The start: `dotnet run --project host [-- --data DIR] [--web URL]`, then one command a line on standard input.
 using System;
 using System.Globalization;
 using System.Text.RegularExpressions;
@@ -10,7 +10,9 @@ namespace Host
 		static int Main(string[] args)
 		{
 			string data = "save";
-			for (int i = 0; i + 1 < args.Length; i++) if (args[i] == "--data") data = args[i + 1];
+			for (int i = 0; i + 1 < args.Length; i++)
+				if (args[i] == "--data") data = args[i + 1];
+				else if (args[i] == "--web") UnityEngine.WWW.Web = args[i + 1];
 			var game = new Game(System.IO.Path.GetFullPath(data));
 			game.Start();
 			string line;

@@ -1,8 +1,12 @@
 // Jobs 23-26: ads, purchases, sharing, analytics, leaderboard services, more games and the widgets.
+using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 using Zalrotro;
 
@@ -62,15 +66,27 @@ public class ExtrasTests : HostTest
 	}
 
 	[Fact]
-	public void Job25_MoreGamesFitsPanelAndReportsFailedRequest()
+	public void Job25_MoreGamesListsTheServedGamesAndOpensTheirLinks()
 	{
-		Launch();
-		for (int i = 0; i < 100 && !Out.ToString().Contains("ERROR: "); i++) { System.Threading.Thread.Sleep(100); Game.Wait(0.1f); }
-		Assert.Contains("ERROR: ", Out.ToString());
-		var panel = Get<RectTransform>("LoadAssets/Panel");
-		Assert.Equal(new Vector2(-380, -200), panel.offsetMin);
-		Assert.Equal(new Vector2(380, 200), panel.offsetMax);
-		Assert.Equal(0, panel.childCount);
+		// The more-games server's stand-in (stubs/web, copied beside the tests) on a free port of this machine.
+		var web = Process.Start(new ProcessStartInfo("python3", "-u -m http.server 0 --bind localhost --directory " + Path.Combine(System.AppContext.BaseDirectory, "web")) { RedirectStandardOutput = true, RedirectStandardError = true });
+		try
+		{
+			WWW.Web = "http://localhost:" + Regex.Match(web.StandardOutput.ReadLine(), "port (\\d+)").Groups[1].Value;
+			Launch();
+			var more = Get<LoadAssets>("LoadAssets");
+			for (int i = 0; i < 100 && (more.IconImages == null || more.IconImages.Any(im => im.sprite == null)); i++) { System.Threading.Thread.Sleep(100); Game.Wait(0.1f); }
+			var panel = Get<RectTransform>("LoadAssets/Panel");
+			Assert.Equal(new Vector2(-380, -200), panel.offsetMin);
+			Assert.Equal(new Vector2(380, 200), panel.offsetMax);
+			Assert.Equal(3, panel.childCount);
+			Assert.All(new[] { "1", "2", "3" }, n => Assert.NotNull(Get<Image>("LoadAssets/Panel/" + n).sprite));
+			Game.Tap("LoadAssets", "OnFeatureClick");
+			Game.Click("LoadAssets/Panel/2");
+			Assert.Contains("OpenURL https://store.example/apps/featured-game\n", Out.ToString());
+			Assert.Contains("OpenURL https://store.example/apps/game-2\n", Out.ToString());
+		}
+		finally { WWW.Web = null; web.Kill(); web.WaitForExit(); }
 	}
 
 	[Fact]

@@ -1,6 +1,7 @@
 // Jobs 4-7: daily login bonus, daily tasks, achievements and the free cash panel.
 using System;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 
@@ -117,7 +118,11 @@ public class TasksTests : HostTest
 		Game.Tap("FreeCash", "CollectTimerReward");
 		Assert.True(On("TimerRewardPanel_timer_running") && !On("TimerRewardPanel_No_Timer"));
 		Assert.Contains("00h 29m", Text("FreeCashTimeTxt"));
+		Advertisement.Ready = true;
+		Advertisement.Result = ShowResult.Skipped;
 		Game.Tap("FreeCash", "VideoRewards");
+		Assert.Contains("Advertisement.Show rewardedVideo -> Skipped", Out.ToString());
+		Assert.Equal(1100, PlayerPrefs.GetInt("total_cash"));
 		Game.Tap("FreeCash", "TapJoyRewards");
 		Assert.Contains("Call_Content Offerwall", Out.ToString());
 		Game.Tap("FreeCash", "ClosePanel", "MainPanel");

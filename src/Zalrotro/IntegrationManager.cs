@@ -427,14 +427,15 @@ public class IntegrationManager : MonoBehaviour
 
 
 	/// <summary>
-	/// Reports the last stored result, reward type and value to listeners. Nothing is sent if there
-	/// are no subscribers.
+	/// Reports the ad's result (Finished as Completed, Skipped, Failed) with the stored reward type
+	/// and value to listeners. Nothing is sent if there are no subscribers.
 	/// </summary>
 	private void HandleShowResult(ShowResult result)
 	{
 
 		if (OnRewardedVideoCallBack != null)
 		{
+			rewardVideoResults = result == ShowResult.Finished ? RewardVideoResults.Completed : result == ShowResult.Skipped ? RewardVideoResults.Skipped : RewardVideoResults.Failed;
 			OnRewardedVideoCallBack (rewardVideoResults, rewardType, _value);
 		}
 

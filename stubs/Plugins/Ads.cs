@@ -1,4 +1,4 @@
-// Plain stand-in of the ad plugins (Unity Ads, Chartboost, Ultimate Mobile / Google Mobile Ads, Tapjoy): no ad is ever ready unless a test sets Advertisement.Ready.
+// Plain stand-in of the ad plugins (Unity Ads, Chartboost, Ultimate Mobile / Google Mobile Ads, Tapjoy): no ad is ever ready unless a test sets Advertisement.Ready (and Result).
 using System;
 using System.Collections.Generic;
 using SA.Common.Pattern;
@@ -18,16 +18,17 @@ namespace UnityEngine.Advertisements
 
 	public static class Advertisement
 	{
-		// Set only by a test: makes every ad ready.
+		// Set only by a test: makes every ad ready, and the result a shown ad reports.
 		public static bool Ready;
+		public static ShowResult Result = ShowResult.Finished;
 		public static bool isSupported { get { return true; } }
 		public static bool isInitialized { get; private set; }
 		public static void Initialize(string gameId, bool testMode = false) { isInitialized = true; PluginLog.Say("Advertisement.Initialize " + gameId + " " + testMode, "initialized"); }
 		public static bool IsReady(string placementId = null) { return PluginLog.Say("Advertisement.IsReady" + (placementId == null ? "" : " " + placementId), Ready); }
 		public static void Show(string placementId = null, ShowOptions options = null)
 		{
-			PluginLog.Say("Advertisement.Show" + (placementId == null ? "" : " " + placementId), Ready ? "Finished" : "not ready");
-			if (Ready && options != null && options.resultCallback != null) options.resultCallback(ShowResult.Finished);
+			PluginLog.Say("Advertisement.Show" + (placementId == null ? "" : " " + placementId), Ready ? Result.ToString() : "not ready");
+			if (Ready && options != null && options.resultCallback != null) options.resultCallback(Result);
 		}
 	}
 }

@@ -151,11 +151,13 @@ namespace UnityEngine
 	// A real HTTP GET, run in the background; yield it to wait until it is done.
 	public class WWW
 	{
+		// The host's --web setting: when set, every request goes to this address, keeping the path.
+		public static string Web;
 		static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 		readonly Task<byte[]> task;
 		public WWW(string url)
 		{
-			try { task = http.GetByteArrayAsync(url); }
+			try { task = http.GetByteArrayAsync(Web == null ? url : Web.TrimEnd('/') + new Uri(url).PathAndQuery); }
 			catch (Exception e) { task = Task.FromException<byte[]>(e); }
 		}
 		public bool isDone { get { return task.IsCompleted; } }
