@@ -148,6 +148,7 @@ public class GamePlayController : MonoBehaviour
 	
 	public void UpdateGrenateText()
 	{
+		GrenateText.text = GunStoreController.Instance.GetGrenadeCount().ToString();
 	}
 	
 	int myScore,myBonus;

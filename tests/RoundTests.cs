@@ -25,7 +25,7 @@ public class RoundTests : HostTest
 	[Fact]
 	public void ARoundStartsWithTheGunPausesAndIsCompleted()
 	{
-		Play();
+		Play(() => P.SetInt("GrenadeCount", 2));
 		Assert.True(On("GunSelectionPanel"));
 		Game.Tap("GunSelection", "SelectGun", "MP5");
 		Game.Wait(1);
@@ -36,6 +36,9 @@ public class RoundTests : HostTest
 		Assert.False(On("GunSelectionPanel"));
 		Assert.Equal("00:1:28", Timer);
 		Assert.Equal("Rifle M20", Get<InputControl>("Player").GetGunName());
+		Assert.Equal("2", Text("GrenadeCount"));
+		Game.Tap("Player", "UpdateGrenadeText");
+		Assert.Equal("1", Text("GrenadeCount"));
 		Game.Tap("GamePlayController", "Hud", "pause");
 		Game.Wait(2);
 		Assert.Equal(0, Time.timeScale);
@@ -176,6 +179,7 @@ public class RoundTests : HostTest
 		Game.Tap("Player", "Zooming");
 		Game.Tap("Player", "GernadeFire", "True");
 		Assert.False(ic.zoomHold || ic.grenadeHold);
+		Assert.Equal("0", Text("GrenadeCount"));
 		Assert.Equal(0.4f, P.GetFloat("sens"));
 		Game.Drag(100, 300, 200, 300);
 		Assert.True(Game.Find("Main Camera").transform.rotation.eulerAngles.y > 1);
