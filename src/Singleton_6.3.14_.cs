@@ -13,8 +13,8 @@ public class Singleton<T> : MonoBehaviour where T : class {
 
 	public static T Instance {
 		get {
-			if (Singleton<T>._instance == null) {
-				// Adds T to the one shared persistent object when nothing has registered yet.
+			if ((Singleton<T>._instance as Object) == null) {
+				// Adds T to the one shared persistent object when none is registered or it was destroyed.
 				Singleton<T>._instance = SingletonManager.gameObject.AddComponent (typeof(T))  as T;
 			}
 			return Singleton<T>._instance;

@@ -33,6 +33,24 @@ public class ExtrasTests : HostTest
 		Assert.False(PlayerPrefs.HasKey("UnlockAll"));
 		Game.Tap("GameController", "OpenMenu", "StorePage");
 		Assert.Contains("Analytics.LogEvent GunStore_Screen", Out.ToString());
+		// An AdMob interstitial loads and is shown at a replay; the next replay takes Unity Ads.
+		UM_AdManager.OnInterstitialLoaded();
+		Advertisement.Ready = true;
+		IntegrationManager.Instance.OnReplayButton();
+		IntegrationManager.Instance.OnReplayButton();
+		Assert.Equal(2, Count("ShowInterstitialAd"));
+		Assert.Equal(1, Count("Advertisement.Show -> Finished"));
+	}
+
+	[Fact]
+	public void ASingletonPlacedInASceneMakesWayForANewOneWhenTheSceneGoes()
+	{
+		Launch();
+		var placed = new GameObject("Placed").AddComponent<GameControllerSingleton>();
+		Assert.Same(placed, GameControllerSingleton.Instance);
+		SceneManager.LoadScene("MainMenuNew");
+		Game.Wait(0.1f);
+		Assert.True(GameControllerSingleton.Instance);
 	}
 
 	[Fact]

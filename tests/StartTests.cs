@@ -1,6 +1,8 @@
 // Jobs 1-3: start-up, header and first run, menu navigation.
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
+using Zalrotro;
 
 public class StartTests : HostTest
 {
@@ -14,6 +16,33 @@ public class StartTests : HostTest
 			Assert.Contains(line, log);
 		Assert.Equal(1, Alpha("MainMenu"));
 		Assert.Equal(0, Alpha("StorePage"));
+	}
+
+	[Fact]
+	public void TheFirstSceneLoadsOnceWhateverTheServicesAnswer()
+	{
+		// A player signed in before: billing's connect loads the menu, which stays when the player
+		// later signs out or in.
+		Launch(() => UM_GameServiceManager.Instance.ConnectionSate = UM_ConnectionState.CONNECTED);
+		Assert.Equal("MainMenuNew", Application.loadedLevelName);
+		var menu = Game.Find("MainMenu");
+		UM_GameServiceManager.OnPlayerDisconnected?.Invoke();
+		UM_GameServiceManager.OnPlayerConnected?.Invoke();
+		Game.Wait(1);
+		Assert.Same(menu, Game.Find("MainMenu"));
+		// Game services without billing: a player connecting while the scene loads loads it no second time.
+		IntegrationManager.Instance.hasInappPurchases = false;
+		var init = new GameObject("Initializer").AddComponent<Initializer>();
+		init.YourFirstGameLevelName = "MainMenuNew";
+		init.LoadingPrefab = IntegrationManager.Instance.Loading;
+		Game.Wait(0.1f);
+		UM_GameServiceManager.OnPlayerConnected?.Invoke();
+		Game.Wait(1);
+		Assert.Equal(2, Regex.Matches(Out.ToString(), "AndroidNativeUtility.HidePreloader").Count); // the start's load and this one
+		// A build index loads its scene whichever scene is loaded.
+		IntegrationManager.Instance.LoadScene(3);
+		Game.Wait(1);
+		Assert.Equal("ModernArmySniper", Application.loadedLevelName);
 	}
 
 	[Fact]

@@ -14,7 +14,8 @@ public class Initializer : MonoBehaviour {
 			} else {
 				// Falls back to any scene Canvas and stores it in IntegrationManager so later
 				// scenes reuse it.
-				CanvasObj = FindObjectOfType<Canvas> ().gameObject;
+				Canvas canvas = FindObjectOfType<Canvas> ();
+				CanvasObj = canvas != null ? canvas.gameObject : null;
 				if (CanvasObj != null) {
 					IntegrationManager.Instance.SetCanvas (CanvasObj);
 				}
@@ -24,9 +25,9 @@ public class Initializer : MonoBehaviour {
 
 		void goToMainMenu()
 		{
-			// With game services, loading continues from the player connect or disconnect
-			// callbacks instead of here.
-			if (IntegrationManager.Instance.hasServices) {
+			// With game services and billing, loading continues from the player connect or
+			// disconnect callbacks instead of here.
+			if (IntegrationManager.Instance.hasServices && IntegrationManager.Instance.hasInappPurchases) {
 				UM_GameServiceManager.OnPlayerConnected += OnPlayerConnected;
 				UM_GameServiceManager.OnPlayerDisconnected += OnPlayerDisconnected;
 			}
@@ -47,7 +48,9 @@ public class Initializer : MonoBehaviour {
 			loadingObj.GetComponent<Loading> ().LoadScene (YourFirstGameLevelName);
 			// The loading UI is parented to the canvas without keeping world position, so it lays
 			// out in canvas space.
-			loadingObj.transform.SetParent (CanvasObj.transform , false);
+			if (CanvasObj != null) {
+				loadingObj.transform.SetParent (CanvasObj.transform , false);
+			}
 		}
 
 		void OnPlayerConnected () {
@@ -64,12 +67,19 @@ public class Initializer : MonoBehaviour {
 			UM_GameServiceManager.OnPlayerDisconnected -= OnPlayerDisconnected;
 		}
 
+		void OnDestroy () {
+			UM_GameServiceManager.OnPlayerConnected -= OnPlayerConnected;
+			UM_GameServiceManager.OnPlayerDisconnected -= OnPlayerDisconnected;
+		}
+
 		void OnConnectFinished (UM_BillingConnectionResult result ) {
 			if (IntegrationManager.Instance.hasServices) {
 				// After billing connects, game services connect only if not already connected; the
-				// player callbacks then load the scene.
+				// player callbacks then load the scene. Already connected, it loads at once.
 				if (UM_GameServiceManager.Instance.ConnectionSate != UM_ConnectionState.CONNECTED) {
 					UM_GameServiceManager.Instance.Connect ();
+				} else {
+					HidePreloader ();
 				}
 			} else {
 				HidePreloader ();

@@ -289,7 +289,8 @@ public class IntegrationManager : MonoBehaviour
 
 	bool isInterstitialsAvailable = false;
 	/// <summary>
-	/// Set only by the loaded callback. The game-moment methods check it before choosing AdMob.
+	/// Set by the loaded callback and cleared when the ad is shown. The game-moment methods check it
+	/// before choosing AdMob.
 	/// </summary>
 	void InterstitialsLoaded(){
 		isInterstitialsAvailable = true;
@@ -310,6 +311,7 @@ public class IntegrationManager : MonoBehaviour
 			return;
 		}
 		UM_AdManager.ShowInterstitialAd ();
+		isInterstitialsAvailable = false;
 	}
 
 

@@ -25,7 +25,7 @@ namespace Zalrotro
 		}
 
 		public void LoadScene(int SceneIndex){
-			if (UnityEngine.SceneManagement.SceneManager.GetSceneAt (SceneIndex).name == "Gameplay") {
+			if (System.IO.Path.GetFileNameWithoutExtension (UnityEngine.SceneManagement.SceneUtility.GetScenePathByBuildIndex (SceneIndex)) == "Gameplay") {
 				ShowAds = true;
 			} else {
 				ShowAds = false;

@@ -46,12 +46,13 @@ public class UM_Player
 	public void LoadSmallPhoto() { PluginLog.Say("UM_Player.LoadSmallPhoto " + Name, "no photo"); }
 }
 
-// Never signs in: Connect answers with OnPlayerDisconnected and the state stays DISCONNECTED.
+// Never signs in: Connect answers with OnPlayerDisconnected and the state stays DISCONNECTED
+// (a test may set it CONNECTED, as a player signed in before).
 public class UM_GameServiceManager : Singleton<UM_GameServiceManager>
 {
 	public static Action OnPlayerConnected, OnPlayerDisconnected;
 	public UM_Player Player;
-	public UM_ConnectionState ConnectionSate { get { return UM_ConnectionState.DISCONNECTED; } }
+	public UM_ConnectionState ConnectionSate { get; set; } = UM_ConnectionState.DISCONNECTED;
 	public void Connect()
 	{
 		PluginLog.Say("UM_GameServiceManager.Connect", "disconnected");

@@ -450,6 +450,16 @@ namespace UnityEngine.SceneManagement
 		public static void LoadScene(int index) { if (index >= 0 && index < Engine.scenes.Count) Engine.pending = index; }
 		public static AsyncOperation LoadSceneAsync(string name) { return Engine.LoadAsync(Engine.SceneIndex(name)); }
 		public static AsyncOperation LoadSceneAsync(int index) { return Engine.LoadAsync(index); }
-		public static Scene GetSceneAt(int index) { return new Scene { name = Engine.scenes[index].Key, buildIndex = index }; }
+		// Indexes the loaded scenes, as Unity does: here the one scene loaded.
+		public static Scene GetSceneAt(int index)
+		{
+			if (index != 0 || Engine.scene < 0) throw new ArgumentException("Index out of range: " + index);
+			return new Scene { name = Engine.scenes[Engine.scene].Key, buildIndex = Engine.scene };
+		}
+	}
+
+	public static class SceneUtility
+	{
+		public static string GetScenePathByBuildIndex(int index) { return index >= 0 && index < Engine.scenes.Count ? "Assets/Scenes/" + Engine.scenes[index].Key + ".unity" : ""; }
 	}
 }
