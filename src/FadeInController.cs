@@ -10,7 +10,7 @@ public class FadeInController : MonoBehaviour {
 	Text text;
 	Image image;
 	Color col;
-	float targetAlpha;
+	float targetAlpha = -1;
 	
 	void OnEnable()
 	{
@@ -18,7 +18,7 @@ public class FadeInController : MonoBehaviour {
 		{
 			image = GetComponent<Image>();
 			col = image.color;
-			targetAlpha = col.a;
+			if (targetAlpha < 0) targetAlpha = col.a;
 			col.a = 0;
 			image.color = col;
 			StartCoroutine(FadeInImage());
@@ -27,7 +27,7 @@ public class FadeInController : MonoBehaviour {
 		{
 			text = GetComponent<Text>();
 			col = text.color;
-			targetAlpha = col.a;
+			if (targetAlpha < 0) targetAlpha = col.a;
 			col.a = 0;
 			text.color = col;
 			StartCoroutine(FadeInText());

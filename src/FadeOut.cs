@@ -13,10 +13,10 @@ public class FadeOut : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Both flags raise alpha. Only a negative speed lowers it, and CanvasGroup clamps it to
-		// between 0 and 1.
+		// fadeOut lowers alpha and fadeIn raises it, at speed per second; CanvasGroup clamps it
+		// to between 0 and 1.
 		if (fadeOut) {
-			cg.alpha += Time.deltaTime * speed;
+			cg.alpha -= Time.deltaTime * speed;
 		}
 		if (fadeIn) {
 			cg.alpha += Time.deltaTime * speed;

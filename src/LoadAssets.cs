@@ -102,11 +102,11 @@ public class LoadAssets : MonoBehaviour
         {
 
 
-            PlayerPrefs.SetString("PlayStoreLink" + counter, node.SelectSingleNode("PlayStoreLink").InnerText);
+            PlayerPrefs.SetString("PlayStoreLink" + counter2, node.SelectSingleNode("PlayStoreLink").InnerText);
 
 
 
-            PlayerPrefs.SetString("IconLink" + counter, node.SelectSingleNode("IconLink").InnerText);
+            PlayerPrefs.SetString("IconLink" + counter2, node.SelectSingleNode("IconLink").InnerText);
 
 
             if (counter < URL.Length)
@@ -152,7 +152,7 @@ public class LoadAssets : MonoBehaviour
         yield return www;
         www.LoadImageIntoTexture(texture);
         Tex[Index] = texture;
-        IconImages[Index].sprite = Sprite.Create(Tex[Index], new Rect(0, 0, 300, 300), new Vector2());
+        IconImages[Index].sprite = Sprite.Create(Tex[Index], new Rect(0, 0, Tex[Index].width, Tex[Index].height), new Vector2());
         Debug.Log("Counter =" + Index);
 
 
@@ -167,7 +167,7 @@ public class LoadAssets : MonoBehaviour
         yield return www;
         www.LoadImageIntoTexture(texture2);
         FeatureTex = texture2;
-        Feature.sprite = Sprite.Create(FeatureTex, new Rect(0, 0, 300, 300), new Vector2());
+        Feature.sprite = Sprite.Create(FeatureTex, new Rect(0, 0, FeatureTex.width, FeatureTex.height), new Vector2());
 
     }
 
