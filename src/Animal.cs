@@ -150,7 +150,8 @@ public class Animal : MonoBehaviour
         }
         else
         {
-            // Retries with a fresh random point; the retry runs within this same frame.
+            // Retries with a fresh random point in the next frame.
+            yield return null;
             StartCoroutine(move());
         }
     }

@@ -10,8 +10,8 @@ public class GamePlayController : MonoBehaviour
 	public int level;
 	public int size;
 	/// <summary>
-	/// This field is static, so its value survives scene reloads. Both end-of-game coroutines set
-	/// it, and Update stops counting once it is true.
+	/// This field is static, so its value survives scene reloads; Awake clears it for each round.
+	/// Both end-of-game coroutines set it, and Update stops counting once it is true.
 	/// </summary>
 	public static bool isOver = false;
 	public AudioClip click;
@@ -86,6 +86,7 @@ public class GamePlayController : MonoBehaviour
 
 		blacky.CrossFadeAlpha (0f, 0.01f, true);
 		isPause = false;
+		isOver = false;
 		hitText.CrossFadeAlpha(0,1,true);
 		// The saved level key is one-based, so level becomes a zero-based index into
 		// MissionCompleteMsg and MissionFailedMsg. If the key is missing, GetInt returns 0 and
@@ -217,7 +218,7 @@ public class GamePlayController : MonoBehaviour
 		 myBonus = myBonus+bonus;
 		scoreTxt.text = myScore.ToString();
 		PlayerPrefs.SetInt("PlayerGameScore",myScore);
-		PlayerPrefs.SetInt("LevelBonus",myScore);
+		PlayerPrefs.SetInt("LevelBonus",myBonus);
 	}
 	
 	/// <summary>

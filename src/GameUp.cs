@@ -153,9 +153,8 @@ public class GameUp : MonoBehaviour
         DoubleRewardBtn.SetActive(true);
         LeanTween.scale(DoubleRewardBtn, Vector3.one, .5f).setEase(LeanTweenType.easeInBounce);
         yield return new WaitForSeconds(1.0f);
-            // Counts completed games in "RemoveAdsPopUp": calls OnGameCompleted on the first game,
-            // then on counts 2 and 4, 5 and 7 and so on, skipping each time the count reaches 3
-            // and restarts at 1.
+            // Counts completed games in "RemoveAdsPopUp": calls OnGameCompleted on games 1 and 2,
+            // 4 and 5, 7 and so on, skipping each time the count reaches 3 and restarts at 0.
             if (!PlayerPrefs.HasKey("RemoveAdsPopUp"))
             {
                 PlayerPrefs.SetInt("RemoveAdsPopUp",1);
@@ -169,7 +168,7 @@ public class GameUp : MonoBehaviour
                 PlayerPrefs.SetInt("RemoveAdsPopUp", count);
                 if(count>=3)
                 {
-                PlayerPrefs.SetInt("RemoveAdsPopUp",1);
+                PlayerPrefs.SetInt("RemoveAdsPopUp",0);
                 }
                 else
                 {
@@ -296,13 +295,14 @@ PlayerPrefs.SetString("Review", "NotDone");
                 xpBar.fillAmount = xpBoost * 1.0f / GameC.nextTargetXp;
                 XPReward.text = "LvL " + GameC.currentLvl.ToString();
                 XPNeededTxt.text = xpBoost.ToString() + "/" + GameC.nextTargetXp.ToString();
-                // Reaching the level target stops the fill and plays the level-up particles; the
-                // collect button appears only through the targetXp check below.
+                // Reaching the level target stops the fill, plays the level-up particles and shows
+                // the collect button, as reaching targetXp below does.
                 if (xpBoost >= GameC.nextTargetXp)
                 {
                     xpBar.fillAmount = 1.0f;
                     isBoost = false;
                     LvLParticles.Play();
+                    CollectButtton.SetActive(true);
                     XPReward.text = "LvL " + GameC.currentLvl.ToString();
                 }
                 // Clamped so the text and bar never pass the reward amount.
@@ -316,13 +316,12 @@ PlayerPrefs.SetString("Review", "NotDone");
         }
     }
     /// <summary>
-    /// Grants cash, gold and the score multiplied by counter; only the score is scaled, cash and
-    /// gold are the stored values.
+    /// Grants cash, gold and the score, each multiplied by counter.
     /// </summary>
     public void collectReward()
     {
-        GameC.UpdateCash(PlayerPrefs.GetInt("CashReward"));
-        GameC.UpdateGold(PlayerPrefs.GetInt("GoldReward"));
+        GameC.UpdateCash(PlayerPrefs.GetInt("CashReward")*counter);
+        GameC.UpdateGold(PlayerPrefs.GetInt("GoldReward")*counter);
         GameC.UpdateScore(PlayerPrefs.GetInt("PlayerGameScore")*counter);
         GamePlayController.isOver = false;
         reset();

@@ -245,13 +245,14 @@ public class InputControl : MonoBehaviour {
 
 	public void RemoveWeaponFromList(){
 
-		// Removing inside a forward loop shifts later items down by one, so the item after a
-		// removed one is not checked in that pass.
+		// Removing inside a forward loop shifts later items down by one, so the index steps back
+		// to check the item that moved into the removed one's place.
 		for (int i = 0; i < Sniper.Count; i++) 
 		{
 			if (Sniper [i].gameObject.name.Equals (ref_GunSelectionScript.currentSelectedGun)) 
 			{
 				Sniper.RemoveAt (i);
+				i--;
 				ref_InGameController.ChangeWeapon ();
 
 			}
@@ -282,14 +283,14 @@ public class InputControl : MonoBehaviour {
 	public string GetNextGunNumber()
 	{
 		activeGunIndex++;
-		// Wraps to 0 past the last entry; with an empty Sniper list the index stays 0 and the
-		// lookup below throws.
+		// Wraps to 0 past the last entry; with an empty Sniper list no gun is left, so the name
+		// becomes "non".
 		if (activeGunIndex > Sniper.Count - 1) {
 			activeGunIndex = 0;
 		
 		}
 		print ("Number" + activeGunIndex);
-		CurrentGunName = Sniper [activeGunIndex].gameObject.name;
+		CurrentGunName = Sniper.Count > 0 ? Sniper [activeGunIndex].gameObject.name : "non";
 		return CurrentGunName;
 	}
 	Transform tempTransform;

@@ -54,8 +54,8 @@ public class PauseMenu : MonoBehaviour {
         else if (name.Equals("main"))
         {
             Time.timeScale = 1;
-            // Unlike replay, this path does not check that Instance exists.
-            Zalrotro.IntegrationManager.Instance.OnHomeButton();
+            if (Zalrotro.IntegrationManager.Instance)
+                Zalrotro.IntegrationManager.Instance.OnHomeButton();
             FindObjectOfType<GamePlayController>().GetComponent<GamePlayController>().pauseButtonsAction("main");
         }
         Destroy(gameObject);

@@ -107,6 +107,7 @@ public class SceneManager1 : MonoBehaviour
 	{
 		
 		mySeason = season [indexer];
+		SnowEffect.Stop (true);
 		if (mySeason.Equals ("spring")) 
 		{
 			ground.mainTexture = spring_Ground;

@@ -43,6 +43,8 @@ public class SlomoBullet : MonoBehaviour
 
     public void SetForceOnBullet(Vector3 Force )
     {
+        if (ForceComponent == null)
+            ForceComponent = GetComponent<ConstantForce>();
         ForceComponent.force=Force;
 
 

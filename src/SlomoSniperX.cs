@@ -52,6 +52,7 @@ public class SlomoSniperX : MonoBehaviour
     float tempZ;
 
     public Vector3 cameraViewAfterHit;
+    Vector3 viewAfterHit;
     public int index;
     public bool distanceBaseOrTimeBase;
 
@@ -283,8 +284,7 @@ public class SlomoSniperX : MonoBehaviour
             }
 
 
-             // Front view offsets from the camera position saved in afterCollision. Left, right
-             // and random move toward cameraViewAfterHit as an absolute position, and left and
+             // Every view offsets from the camera position saved in afterCollision; left and
              // right keep the current z.
              if(HitView == afterHit.front)
             {
@@ -298,15 +298,15 @@ public class SlomoSniperX : MonoBehaviour
             }
             else if (HitView == afterHit.left || HitView == afterHit.right)
             {
-                float x = Mathf.Lerp(myCam.transform.position.x, cameraViewAfterHit.x, Time.deltaTime * speedOfPose);
-                float y = Mathf.Lerp(myCam.transform.position.y, cameraViewAfterHit.y, Time.deltaTime * speedOfPose);
+                float x = Mathf.Lerp(myCam.transform.position.x, tempX + viewAfterHit.x, Time.deltaTime * speedOfPose);
+                float y = Mathf.Lerp(myCam.transform.position.y, tempY + viewAfterHit.y, Time.deltaTime * speedOfPose);
                 myCam.transform.position = new Vector3(x, y, myCam.transform.position.z);
             }
             else if (HitView == afterHit.random)
             {
-                float x = Mathf.Lerp(myCam.transform.position.x, cameraViewAfterHit.x, Time.deltaTime * speedOfPose);
-                float y = Mathf.Lerp(myCam.transform.position.y, cameraViewAfterHit.y, Time.deltaTime * speedOfPose);
-                float z = Mathf.Lerp(myCam.transform.position.z, tempZ +cameraViewAfterHit.z, Time.deltaTime * speedOfPose);
+                float x = Mathf.Lerp(myCam.transform.position.x, tempX + viewAfterHit.x, Time.deltaTime * speedOfPose);
+                float y = Mathf.Lerp(myCam.transform.position.y, tempY + viewAfterHit.y, Time.deltaTime * speedOfPose);
+                float z = Mathf.Lerp(myCam.transform.position.z, tempZ +viewAfterHit.z, Time.deltaTime * speedOfPose);
                 myCam.transform.position = new Vector3(x, y, z);
             }
         }
@@ -379,7 +379,7 @@ public class SlomoSniperX : MonoBehaviour
                 // Early in step 1, up to 25% of the remaining distance past step 0, time is held
                 // at 0.01 and the camera catches up at a tenth of its speed. After that, time
                 // eases back toward 1.
-                if (coveredDistance <= (StepsOfCamera[0].getDistanceOfStep() + (0.25f * distance)))
+                if (coveredDistance <= 0.25f * distance)
                 {
                     myCam.fieldOfView = 60;
                     Time.timeScale = 0.01f;
@@ -433,6 +433,7 @@ public class SlomoSniperX : MonoBehaviour
     {
         BulletSound.Stop();
         Debug.Log("Hit View = " + HitView);
+        viewAfterHit = cameraViewAfterHit;
         if (HitView == afterHit.left)
         {
             // The negative x puts the left view on the opposite side. Random.Range(5, v) with v
@@ -441,7 +442,7 @@ public class SlomoSniperX : MonoBehaviour
             float y = UnityEngine.Random.Range(5, cameraViewAfterHit.y);
             float z = UnityEngine.Random.Range(5, cameraViewAfterHit.z);
 
-            cameraViewAfterHit = new Vector3(x, y, z);
+            viewAfterHit = new Vector3(x, y, z);
         }
         else if (HitView == afterHit.front)
         {
@@ -456,7 +457,7 @@ public class SlomoSniperX : MonoBehaviour
                 float x = UnityEngine.Random.Range(5, cameraViewAfterHit.x) * -1;
                 float y = UnityEngine.Random.Range(5, cameraViewAfterHit.y);
                 float z = UnityEngine.Random.Range(5, cameraViewAfterHit.z);
-                cameraViewAfterHit = new Vector3(x, y, z);
+                viewAfterHit = new Vector3(x, y, z);
                 
             }
             else
@@ -464,28 +465,27 @@ public class SlomoSniperX : MonoBehaviour
                 float x = UnityEngine.Random.Range(5, cameraViewAfterHit.x);
                 float y = UnityEngine.Random.Range(5, cameraViewAfterHit.y);
                 float z = UnityEngine.Random.Range(5, cameraViewAfterHit.z);
-                cameraViewAfterHit = new Vector3(x, y, z);
+                viewAfterHit = new Vector3(x, y, z);
             }
 
-            // The second roll is based on the result of the first roll. This can flip z negative
-            // and keeps the x just produced.
+            // The second roll keeps the x and y of the first and can flip z negative.
             if (r2 < 5)
             {
-                float x = UnityEngine.Random.Range(5, cameraViewAfterHit.x);
-                float y = UnityEngine.Random.Range(5, cameraViewAfterHit.y);
+                float x = viewAfterHit.x;
+                float y = viewAfterHit.y;
                 float z = UnityEngine.Random.Range(5, cameraViewAfterHit.z) * -1;
-                cameraViewAfterHit = new Vector3(x, y, z);
+                viewAfterHit = new Vector3(x, y, z);
 
             }
             else
             {
-                float x = UnityEngine.Random.Range(5, cameraViewAfterHit.x);
-                float y = UnityEngine.Random.Range(5, cameraViewAfterHit.y);
+                float x = viewAfterHit.x;
+                float y = viewAfterHit.y;
                 float z = UnityEngine.Random.Range(5, cameraViewAfterHit.z);
-                cameraViewAfterHit = new Vector3(x, y, z);
+                viewAfterHit = new Vector3(x, y, z);
             }
         }
-        // These are the anchor values for the front view offset in FixedUpdate.
+        // These are the anchor values for the view offsets in FixedUpdate.
         tempX = myCam.transform.position.x;
         tempY = myCam.transform.position.y;
         tempZ = myCam.transform.position.z;

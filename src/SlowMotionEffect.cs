@@ -35,7 +35,9 @@ public class SlowMotionEffect : MonoBehaviour
     bool isHited = false;
     float tempX, tempY, tempZ;
     public Vector3 cameraViewAfterHit;
+    Vector3 viewAfterHit;
     public int index;
+    int particlesIndex;
 
     public bool distanceBaseOrTimeBase;// true for distance , false for time;
     public float multiplierTimeScale = 0.2f;
@@ -159,6 +161,7 @@ public class SlowMotionEffect : MonoBehaviour
         // Resets time before reading the new shot, so a slowed previous shot does not carry over.
         Time.timeScale = 1;
         index = 0;
+        particlesIndex = -1;
         distance = _distance;
         myCam.enabled = true;
         target = _target;
@@ -212,17 +215,16 @@ public class SlowMotionEffect : MonoBehaviour
             }
             else if (HitView == afterHit.left || HitView == afterHit.right)
             {
-                // Here x and y move toward cameraViewAfterHit as absolute positions, not as
-                // offsets from the impact point.
-                float xx = Mathf.Lerp(myCam.transform.position.x, cameraViewAfterHit.x, Time.deltaTime * 2f);
-                float yy = Mathf.Lerp(myCam.transform.position.y, cameraViewAfterHit.y, Time.deltaTime * 2f);
+                // Here x and y move toward the rolled view as offsets from the impact point.
+                float xx = Mathf.Lerp(myCam.transform.position.x, tempX + viewAfterHit.x, Time.deltaTime * 2f);
+                float yy = Mathf.Lerp(myCam.transform.position.y, tempY + viewAfterHit.y, Time.deltaTime * 2f);
                 myCam.transform.position = new Vector3(xx, yy, myCam.transform.position.z);
             }
             else if (HitView == afterHit.random)
             {
-                float xx = Mathf.Lerp(myCam.transform.position.x, cameraViewAfterHit.x, Time.deltaTime * 2f);
-                float yy = Mathf.Lerp(myCam.transform.position.y, cameraViewAfterHit.y, Time.deltaTime * 2f);
-                float zz = Mathf.Lerp(myCam.transform.position.z, tempZ + cameraViewAfterHit.z, Time.deltaTime * 2f);
+                float xx = Mathf.Lerp(myCam.transform.position.x, tempX + viewAfterHit.x, Time.deltaTime * 2f);
+                float yy = Mathf.Lerp(myCam.transform.position.y, tempY + viewAfterHit.y, Time.deltaTime * 2f);
+                float zz = Mathf.Lerp(myCam.transform.position.z, tempZ + viewAfterHit.z, Time.deltaTime * 2f);
                 myCam.transform.position = new Vector3(xx, yy, zz);
             }
         }
@@ -246,13 +248,13 @@ public class SlowMotionEffect : MonoBehaviour
             myCam.gameObject.transform.position = Vector3.MoveTowards(myCam.gameObject.transform.position, StepsOfCamera[index].getCameraPosition(), ind_Speed);
             // Spawns at the bullet's current position and is left unparented, so it stays where it
             // appeared.
-            if (StepsOfCamera[index].particles != null && StepsOfCamera[index].isParticles)
+            if (StepsOfCamera[index].particles != null && StepsOfCamera[index].isParticles && particlesIndex < index)
             {
                 GameObject Obj = Instantiate(StepsOfCamera[index].particles.gameObject, bull.transform.position, Quaternion.identity) as GameObject;
                 Obj.transform.parent = null;
                 Destroy(Obj, HitTime + 1);
-                // Cleared so the burst spawns once for this stage instead of every physics tick.
-                StepsOfCamera[index].isParticles = false;
+                // Noted so the burst spawns once per stage of a shot instead of every physics tick.
+                particlesIndex = index;
             }
             MotionBlurEffect.enabled = StepsOfCamera[index].isBlurEffect;
             if (StepsOfCamera[index].isFocusEffect)
@@ -288,18 +290,18 @@ public class SlowMotionEffect : MonoBehaviour
         Time.fixedDeltaTime = 0.02F * Time.timeScale;
     }
     /// <summary>
-    /// Each axis is drawn between 5 and its current value, and the result overwrites the field.
-    /// Each new hit therefore draws from the previous draw.
+    /// Each axis is drawn between 5 and its configured value into viewAfterHit, so every hit draws
+    /// from cameraViewAfterHit as set.
     /// </summary>
     public void afterCollision()
     {
         if (HitView == afterHit.left)
         {
-            cameraViewAfterHit = new Vector3((Random.Range(5.0f, cameraViewAfterHit.x) * -1), Random.Range(5.0f, cameraViewAfterHit.y), Random.Range(5.0f, cameraViewAfterHit.z));
+            viewAfterHit = new Vector3((Random.Range(5.0f, cameraViewAfterHit.x) * -1), Random.Range(5.0f, cameraViewAfterHit.y), Random.Range(5.0f, cameraViewAfterHit.z));
         }
         else if (HitView == afterHit.right)
         {
-            cameraViewAfterHit = new Vector3((Random.Range(5.0f, cameraViewAfterHit.x)), Random.Range(5.0f, cameraViewAfterHit.y), Random.Range(5.0f, cameraViewAfterHit.z));
+            viewAfterHit = new Vector3((Random.Range(5.0f, cameraViewAfterHit.x)), Random.Range(5.0f, cameraViewAfterHit.y), Random.Range(5.0f, cameraViewAfterHit.z));
         }
         else if (HitView == afterHit.random)
         {
@@ -309,16 +311,16 @@ public class SlowMotionEffect : MonoBehaviour
 
             if (rand_X < 5)
             {
-                cameraViewAfterHit = new Vector3(Random.Range(5.0f, cameraViewAfterHit.x) * -1.0f, Random.Range(5.0f, cameraViewAfterHit.y), Random.Range(5.0f, cameraViewAfterHit.z));
+                viewAfterHit = new Vector3(Random.Range(5.0f, cameraViewAfterHit.x) * -1.0f, Random.Range(5.0f, cameraViewAfterHit.y), Random.Range(5.0f, cameraViewAfterHit.z));
             }
-            else { cameraViewAfterHit = new Vector3((Random.Range(5.0f, cameraViewAfterHit.x)), Random.Range(5.0f, cameraViewAfterHit.y), Random.Range(5.0f, cameraViewAfterHit.z)); }
+            else { viewAfterHit = new Vector3((Random.Range(5.0f, cameraViewAfterHit.x)), Random.Range(5.0f, cameraViewAfterHit.y), Random.Range(5.0f, cameraViewAfterHit.z)); }
             if (rand_Z < 5)
             {
-                cameraViewAfterHit = new Vector3((Random.Range(5.0f, cameraViewAfterHit.x)), Random.Range(5.0f, cameraViewAfterHit.y), Random.Range(5.0f, cameraViewAfterHit.z) * -1.0f);
+                viewAfterHit = new Vector3(viewAfterHit.x, viewAfterHit.y, Random.Range(5.0f, cameraViewAfterHit.z) * -1.0f);
             }
-            else { cameraViewAfterHit = new Vector3((Random.Range(5.0f, cameraViewAfterHit.x)), Random.Range(5.0f, cameraViewAfterHit.y), Random.Range(5.0f, cameraViewAfterHit.z)); }
+            else { viewAfterHit = new Vector3(viewAfterHit.x, viewAfterHit.y, Random.Range(5.0f, cameraViewAfterHit.z)); }
         }
-        // The impact position is kept as the base for the z offsets in FixedUpdate.
+        // The impact position is kept as the base for the offsets in FixedUpdate.
         tempX = myCam.transform.position.x;
         tempY = myCam.transform.position.y;
         tempZ = myCam.transform.position.z;

@@ -36,6 +36,8 @@ public class RoundTests : HostTest
 		Assert.False(On("GunSelectionPanel"));
 		Assert.Equal("00:1:28", Timer);
 		Assert.Equal("Rifle M20", Get<InputControl>("Player").GetGunName());
+		Game.Tap("Player", "RemoveWeaponFromList");
+		Assert.Equal("non", Get<InputControl>("Player").GetNextGunNumber());
 		Assert.Equal("2", Text("GrenadeCount"));
 		Game.Tap("Player", "UpdateGrenadeText");
 		Assert.Equal("1", Text("GrenadeCount"));
@@ -47,6 +49,10 @@ public class RoundTests : HostTest
 		Game.Wait(1);
 		Assert.Equal("00:1:27", Timer);
 		Assert.False(On("PauseMenu"));
+		var gpc = Get<GamePlayController>("GamePlayController");
+		gpc.addScoreBonus(100, 20);
+		gpc.addScoreBonus(50, 10);
+		Assert.Equal((150, 30), (P.GetInt("PlayerGameScore"), P.GetInt("LevelBonus")));
 		Game.Tap("GamePlayController", "LevelCompleted");
 		Game.Wait(4);
 		Assert.Equal("Mission Complete", Text("LevelStatus"));
@@ -90,6 +96,26 @@ public class RoundTests : HostTest
 	}
 
 	[Fact]
+	public void AReplayDuringTheEndTimesTheNewRoundAndMainLeavesWithoutTheIntegrationManager()
+	{
+		Play();
+		Game.Tap("GunSelection", "SelectGun", "Rifle M20");
+		Game.Tap("GamePlayController", "LevelCompleted");
+		Game.Tap("GamePlayController", "Hud", "pause");
+		Game.Tap("PauseMenu", "ClickButton", "replay");
+		Game.Wait(2);
+		Game.Tap("GunSelection", "SelectGun", "Rifle M20");
+		Game.Wait(2);
+		Assert.Equal("00:1:28", Timer);
+		UnityEngine.Object.Destroy(Zalrotro.IntegrationManager.Instance.gameObject);
+		Game.Wait(0.1f);
+		Game.Tap("GamePlayController", "Hud", "pause");
+		Game.Tap("PauseMenu", "ClickButton", "main");
+		Game.Wait(2);
+		Assert.True(On("GameController/Header"));
+	}
+
+	[Fact]
 	public void CompletingAnOlderLevelAgainKeepsTheProgress()
 	{
 		Play(() => { P.SetInt("GlasgowPrimary_LevelComp", 3); P.SetString("Level_Completed", "true"); }, () => Game.Tap("MissionSelection", "prevLevel"));
@@ -119,6 +145,20 @@ public class RoundTests : HostTest
 		Assert.False(On("GameUp Menu"));
 		Assert.Equal(1, Alpha("StorePage"));
 		Assert.True(On("TutorialGuidePopUp"));
+	}
+
+	[Fact]
+	public void AnXpRewardPastTheNextLevelCanBeCollectedAndADoubledRewardIsGrantedDoubled()
+	{
+		Launch(() => { P.SetString("GameStatus", "GameUp"); P.SetString("Level_Completed", "true"); P.SetInt("curr_lvl", 2); P.SetInt("CashReward", 250); P.SetInt("GoldReward", 12); P.SetInt("XpReward", 500); }, 20);
+		Assert.Equal(("LvL 4", 1f), (Text("GameUp Menu/XP"), Get<Image>("GameUp Menu/XPBar").fillAmount));
+		Assert.True(On("GameUp Menu/CollectBtn"));
+		UnityEngine.Advertisements.Advertisement.Ready = true;
+		Game.Tap("GameUp Menu", "doublerewardBtn");
+		Assert.Equal("500", Text("GameUp Menu/RewardPanel/Cash"));
+		Game.Tap("GameUp Menu", "collectReward");
+		Game.Wait(3);
+		Assert.Equal((1500, 124), (P.GetInt("total_cash"), P.GetInt("total_gold")));
 	}
 
 	[Fact]

@@ -1,4 +1,5 @@
 // Wildlife (jobs 20-21): the animals' walk, rest, flight and charge; the bullet camera's sequence.
+using System.Linq;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -83,6 +84,7 @@ public class WildlifeTests : HostTest
 		float d = Vector3.Distance(muzzle, target.position);
 		Game.Shoot("Target");
 		var b = Object.FindObjectOfType<SlomoBullet>();
+		b.SetForceOnBullet(Vector3.zero);
 		Assert.Equal(muzzle, b.transform.position);
 		Assert.InRange((b.transform.forward - dir).magnitude, 0, 1e-3f);
 		Assert.True(x.myCam.enabled);
@@ -110,10 +112,32 @@ public class WildlifeTests : HostTest
 	}
 
 	[Fact]
+	public void AfterEachHitTheCameraTakesItsViewBesideTheImpact()
+	{
+		Round();
+		var x = Get<SlomoSniperX>("Main Camera");
+		x.cameraViewAfterHit = new Vector3(5, 5, 5);
+		foreach (var view in new[] { SlomoSniperX.afterHit.left, SlomoSniperX.afterHit.left, SlomoSniperX.afterHit.random })
+		{
+			x.HitView = view;
+			Game.Shoot("Target");
+			Game.Tap("SlomoBullet(Clone)", "OnCollisionEnter", "Target");
+			var at = x.myCam.transform.position;
+			Game.Wait(4);
+			var d = x.myCam.transform.position - at;
+			if (view == SlomoSniperX.afterHit.left) Assert.InRange((d - new Vector3(-5, 5, 0)).magnitude, 0, 0.01f);
+			else Assert.InRange((new Vector3(Mathf.Abs(d.x), d.y, Mathf.Abs(d.z)) - new Vector3(5, 5, 5)).magnitude, 0, 0.01f);
+		}
+	}
+
+	[Fact]
 	public void SlowMotionEffectStepsByDistanceOrByTime()
 	{
 		Round();
 		var s = Get<SlowMotionEffect>("Main Camera");
+		s.StepsOfCamera[0].particles = new GameObject("Dust").AddComponent<ParticleSystem>();
+		s.StepsOfCamera[0].isParticles = true;
+		System.Func<GameObject[]> dust = () => Game.Active().Where(g => g.name == "Dust(Clone)").ToArray();
 		float d = Vector3.Distance(s.transform.position + s.transform.forward, Game.Find("Target").transform.position);
 		Game.Shoot("Target", "SlowMotionEffect");
 		Assert.Equal(1f, Time.timeScale);
@@ -122,10 +146,13 @@ public class WildlifeTests : HostTest
 		Assert.InRange(s.coveredDistance, d * 0.3f, d * 0.7f);
 		Assert.Equal(1f, Time.timeScale);
 		s.distanceBaseOrTimeBase = false;
+		var first = dust();
+		Assert.Single(first);
 		Game.Shoot("Target", "SlowMotionEffect");
 		Assert.Equal(d / 250 / s.ActionTime, Time.timeScale, 4);
 		Assert.Equal(0, s.index);
 		Game.Wait(0.9f);
+		Assert.Single(dust().Except(first));
 		Assert.Equal(0, s.index);
 		Game.Wait(0.3f);
 		Assert.Equal(1, s.index);
