@@ -162,7 +162,10 @@ public class DailyTaskComponent : MonoBehaviour
                 taskStatus.text = totalKill.ToString() + "/" + totalKill.ToString();
                 Text buttonText = btn.GetComponentInChildren<Text>();
                 buttonText.text = "Claimed";
-                PlayerPrefs.SetInt("TotalDailyTask", PlayerPrefs.GetInt("TotalDailyTask") - 1);
+                // Counted once a row: isKilled is set here, or was set at completion before
+                // ActionBtn counted the claim.
+                if (!isKilled) PlayerPrefs.SetInt("TotalDailyTask", PlayerPrefs.GetInt("TotalDailyTask") - 1);
+                isKilled = true;
                 bar.fillAmount = 1f;
             }
             else if(isKilled)

@@ -29,6 +29,7 @@ public class DailyTasks : MonoBehaviour {
     DateTime OldDate;
     DateTime currentDate;
     TimeSpan Difference;
+    bool newDay;
 
     void checkDay()
     {
@@ -64,6 +65,8 @@ public class DailyTasks : MonoBehaviour {
 			}
 
                 GameConstants.resetDailyPrefs();
+                // The new day's tasks start over when drawn: after day_7 their names come back.
+                newDay = true;
             }
                 
             
@@ -235,7 +238,7 @@ public class DailyTasks : MonoBehaviour {
 				// The name acts as the PlayerPrefs key, for example "timer_Taskday_2". Two tasks
 				// of the same type on one day share a key and so share state.
 				itemClone.name = task_type [i] + "_Task" + PlayerPrefs.GetString ("Day");
-                if (!PlayerPrefs.HasKey(itemClone.gameObject.name))
+                if (!PlayerPrefs.HasKey(itemClone.gameObject.name) || newDay)
                 {
                     PlayerPrefs.SetString(itemClone.gameObject.name, "NotDone");
                 }
@@ -271,7 +274,7 @@ public class DailyTasks : MonoBehaviour {
                 // Unlike the timer branch, this uses the default worldPositionStays=true, so the
                 // layout values set below get overwritten.
                 itemClone.transform.SetParent(gameObject.transform);
-                if (!PlayerPrefs.HasKey(itemClone.gameObject.name))
+                if (!PlayerPrefs.HasKey(itemClone.gameObject.name) || newDay)
                 {
                     PlayerPrefs.SetString(itemClone.gameObject.name, "NotDone");
                 }

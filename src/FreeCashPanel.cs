@@ -127,6 +127,7 @@ public class FreeCashPanel : MonoBehaviour {
 			// needs the whole wait even across restarts.
 			canCollectReward = false;
 			PlayerPrefs.SetFloat ("RewardTimer", TimeInSecondsToRewardAfter);
+			PlayerPrefs.SetString ("LastGameTime", DateTime.Now.ToBinary().ToString());
 			rewardTime = PlayerPrefs.GetFloat ("RewardTimer");
 			OpenPanel ("TimerRewardPanel_No_Timer");
 		} else {
@@ -150,7 +151,7 @@ public class FreeCashPanel : MonoBehaviour {
 		} else {
 			currentDate = DateTime.Now;
 			// LastGameTime holds DateTime.ToBinary as a decimal string; it is written below on
-			// first run and on closing the main panel.
+			// first run, on collecting and on closing the main panel.
 			long temp = Convert.ToInt64 (PlayerPrefs.GetString ("LastGameTime"));
 			DateTime oldDate = DateTime.FromBinary (temp);
 
@@ -167,8 +168,8 @@ public class FreeCashPanel : MonoBehaviour {
 				FreeCashTimeTxt.text = "Collect!\n" + TimerReward.ToString () + " " +RewardType.ToString();
 			}
 		}
-		// Only seeds the timestamp; later values come from ClosePanel so the time away is measured
-		// from when the panel was left.
+		// Only seeds the timestamp; later values come from CollectTimerReward and ClosePanel so the
+		// time away is measured from when the reward was taken or the panel was left.
 		if (PlayerPrefs.HasKey ("LastGameTime") == false) {
 			PlayerPrefs.SetString ("LastGameTime", DateTime.Now.ToBinary().ToString());
 		}

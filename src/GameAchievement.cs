@@ -21,10 +21,11 @@ public class GameAchievement : MonoBehaviour {
 	public int[] reward_value;
 
 	/// <summary>
-	/// Each enable adds a new set of items without removing the earlier ones.
+	/// Each enable replaces the earlier rows with a new set, so their progress is read again.
 	/// </summary>
 	public void OnEnable () {
 
+		for (int i = 0; i < transform.childCount; i++) Destroy (transform.GetChild (i).gameObject);
 		TextAsset asset = Resources.Load("CustomData/Achievements") as TextAsset;
 		readingData (asset.text);
 	}
@@ -125,9 +126,10 @@ public class GameAchievement : MonoBehaviour {
 				var itemClone = GameObject.Instantiate(itemPrefab);
 
 
-				// The name is also the PlayerPrefs key, so achievements of the same type share one
-				// saved state.
+				// The name is also the PlayerPrefs key; a later achievement of a type already listed
+				// adds its target to it, so each keeps its own saved state.
 				itemClone.name =  task_type[i] + "_Achi";
+				if (Array.IndexOf (task_type, task_type [i]) < i) itemClone.name += task_target [i];
 
 				itemClone.transform.SetParent (gameObject.transform, false);
 

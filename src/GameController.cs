@@ -734,7 +734,7 @@ public class GameController : MonoBehaviour {
 
     /// <summary>
     /// Starts an animated count; the stored cash is only changed when the count reaches the target
-    /// in Update. A second call before then restarts the count from the old stored total.
+    /// in Update. A second call before then adds its amount to the pending one.
     /// </summary>
     public void UpdateCash(int inc)
     {
@@ -742,17 +742,17 @@ public class GameController : MonoBehaviour {
         cashCurrent = PlayerPrefs.GetInt("total_cash");
         // A negative inc gives a target below the current value, so Update finishes on the next
         // frame.
-        cashTarget = (PlayerPrefs.GetInt("total_cash") + inc);
+        cashTarget = (PlayerPrefs.GetInt("total_cash") + cashValue + inc);
         isCashUpdated = true;
-        cashValue = inc;
+        cashValue += inc;
         CashEffect.Play();
     }
     public void UpdateGold(int inc)
     {
         isCounter = true;
         goldCurrent = PlayerPrefs.GetInt("total_gold");
-        goldTarget = (PlayerPrefs.GetInt("total_gold") + inc);
-        goldValue = inc;
+        goldTarget = (PlayerPrefs.GetInt("total_gold") + goldValue + inc);
+        goldValue += inc;
         isGoldUpdated = true;
         GoldEffect.Play();
     }

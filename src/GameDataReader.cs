@@ -353,9 +353,8 @@ public class GameDataReader : MonoBehaviour
 
                 else if (data.Name.Equals("time"))
                 {
-                    // float.Parse uses the current culture, so a decimal point such as in "90.5"
-                    // can fail or be misread under comma-decimal locales.
-                    LevelTime = float.Parse(data.InnerText);
+                    // The data writes a decimal point, such as "90.5", whatever the device's locale.
+                    LevelTime = float.Parse(data.InnerText, System.Globalization.CultureInfo.InvariantCulture);
                 }
 
                 else if (data.Name.Equals("target"))

@@ -45,6 +45,8 @@ public class GunSelectionScript : MonoBehaviour
 
 	void Start ()
 	{
+		// "Select Gun" labels take back the text colour the buttons were made with.
+		tempColor = Buttons [0].GetComponentInChildren<Text> ().color;
 		GunSelectionPanel.SetActive (true);
 		// Every rifle is reset to unavailable first, so only the PlayerPrefs checks below can mark
 		// one as available.

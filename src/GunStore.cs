@@ -67,9 +67,8 @@ public class GunStore : MonoBehaviour
         GunData = FindObjectOfType<GameDataReader>();
         GC = FindObjectOfType<GameController>();
 
-        // Only rifle sprites get a default status here, so sniper guns have none until they are
-        // bought.
-        foreach (Sprite gun in RifleSprites)
+        // Rifle and sniper guns not yet bought start as "unpurchased".
+        foreach (Sprite gun in System.Linq.Enumerable.Concat(RifleSprites, SniperSprites))
         {
             if (!PlayerPrefs.HasKey(gun.name + "_status"))
             {
@@ -90,15 +89,14 @@ public class GunStore : MonoBehaviour
         getDataForGun("Rifle", "MP5");
     }
     /// <summary>
-    /// Only "Rifle" is handled, and it resets the equipped-rifle pref to MP5 before opening it.
+    /// Only "Rifle" is handled: it opens the equipped rifle, or MP5 while none is equipped.
     /// </summary>
     public void openGunType(string gunType)
     {
         if(gunType.Equals("Rifle"))
         {
             PlayerPrefs.SetString("CurrentGunType", "Rifle");
-            PlayerPrefs.SetString("Rifle_CurrentGunName", "MP5");
-            openGunName(PlayerPrefs.GetString("Rifle_CurrentGunName"));
+            openGunName(PlayerPrefs.GetString("Rifle_CurrentGunName") == "NAN" ? "MP5" : PlayerPrefs.GetString("Rifle_CurrentGunName"));
         }
     }
     public void openGunName(string gunName)

@@ -1,5 +1,7 @@
 // Mission selection, seasons and play modes (jobs 13-15), each ending in the gameplay scene.
+using System.Globalization;
 using System.Linq;
+using System.Xml;
 using UnityEngine;
 using Xunit;
 
@@ -35,6 +37,17 @@ public class MissionsTests : HostTest
 			PlayerPrefs.GetInt("CashReward"), PlayerPrefs.GetInt("GoldReward"), PlayerPrefs.GetInt("XpReward")));
 		Assert.Contains("HideBanner 1 -> hidden", Out.ToString().Substring(before));
 		Loads();
+	}
+
+	[Fact]
+	public void LevelTimeReadsTheDataUnderACommaLocale()
+	{
+		var culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		var doc = new XmlDocument();
+		doc.LoadXml("<level><time>90.5</time></level>");
+		try { Assert.Equal(90.5f, new GameDataReader.Levels(doc.DocumentElement).LevelTime); }
+		finally { CultureInfo.CurrentCulture = culture; }
 	}
 
 	[Fact]

@@ -27,6 +27,8 @@ public class RoundTests : HostTest
 	{
 		Play(() => P.SetInt("GrenadeCount", 2));
 		Assert.True(On("GunSelectionPanel"));
+		Get<GunSelectionScript>("GunSelection").UpdateAllText();
+		Assert.Equal(("Select Gun", 1f), (Text("Rifle M20/Text"), Get<Text>("Rifle M20/Text").color.a));
 		Game.Tap("GunSelection", "SelectGun", "MP5");
 		Game.Wait(1);
 		Assert.True(On("GunSelectionPanel"));

@@ -20,6 +20,8 @@ public class ShopsTests : HostTest
 	public void GunShopBuysEquipsAndRefuses()
 	{
 		Launch();
+		Game.Tap("GunStore", "openGunType", "Rifle");
+		Assert.Equal("NAN", PlayerPrefs.GetString("Rifle_CurrentGunName"));
 		Assert.Equal("MP5", Text("GunStore/GunName"));
 		Assert.Equal("500", Text("GunStore/GunPrice"));
 		Assert.Equal(new[] { 0.3f, 0.6f, 0.4f, 0.5f }, new[] { "Clip", "Accuracy", "Damage", "Range" }.Select(b => Fill("GunStore/" + b + "Bar")));
@@ -38,6 +40,10 @@ public class ShopsTests : HostTest
 		Game.Tap("GunStore", "buyGun");
 		Assert.Equal("Insufficient Cash", Text("NotEnoughCash/Title"));
 		Assert.Equal(500, PlayerPrefs.GetInt("total_cash"));
+		Get<GunStore>("GunStore").getDataForGun("Sniper", "Rifle M20");
+		Assert.Equal("buy", Sprite("GunStore/BuyButton"));
+		Game.Tap("GunStore", "buyGun");
+		Assert.Equal(("unpurchased", "NAN"), (PlayerPrefs.GetString("Rifle M20_status"), PlayerPrefs.GetString("Sniper_CurrentGunName")));
 	}
 
 	[Fact]
@@ -58,6 +64,9 @@ public class ShopsTests : HostTest
 		Assert.Equal("buy", Sprite("GunStore/BuyButton"));
 		Game.Tap("GunStore", "openGunName", "AK47");
 		Assert.Equal("equip", Sprite("GunStore/BuyButton"));
+		Game.Tap("GunStore", "buyGun");
+		Game.Tap("GunStore", "openGunType", "Rifle");
+		Assert.Equal(("AK47", "AK47"), (Text("GunStore/GunName"), PlayerPrefs.GetString("Rifle_CurrentGunName")));
 	}
 
 	[Fact]

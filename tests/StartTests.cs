@@ -31,16 +31,17 @@ public class StartTests : HostTest
 		Assert.NotNull(Game.Find("FirstTimePopUp"));
 		Assert.Null(Game.Find("Hero"));
 		Game.Tap("GameController", "firstClick", "500");
+		Game.Tap("GameController", "UpdateCash", "100");
 		Assert.Null(Game.Find("FirstTimePopUp"));
 		Assert.NotNull(Game.Find("Hero"));
-		Game.Wait(2);
-		Assert.Equal("1500", Text("Header/Cash"));
+		Game.Wait(3);
+		Assert.Equal("1600", Text("Header/Cash"));
 		Game.Tap("GameController", "UpdateXP", "130");
 		Assert.Equal("30/200", Text("Header/XP"));
 		Assert.Equal("2", Text("Header/Level"));
 		Relaunch();
 		Game.Wait(2);
-		Assert.Equal("1500", Text("Header/Cash"));
+		Assert.Equal("1600", Text("Header/Cash"));
 		Assert.Equal("2", Text("Header/Level"));
 		Assert.Null(Game.Find("FirstTimePopUp"));
 	}

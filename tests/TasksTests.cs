@@ -55,6 +55,9 @@ public class TasksTests : HostTest
 		Assert.Equal("Task is in progress!", Text("TaskNotDone/Title"));
 		Assert.Equal("3/3", Text("kill_target_Taskday_1/Status"));
 		Game.Tap("kill_target_Taskday_1", "ActionBtn");
+		Game.Tap("kill_target_Taskday_1", "UpdateRecords");
+		Game.Tap("kill_target_Taskday_1", "ActionBtn");
+		Assert.Equal("You have claimed this reward", Text("TaskClaimedDone/Description"));
 		Game.Wait(301);
 		Assert.Equal(105, PlayerPrefs.GetInt("total_gold"));
 		Assert.Equal("Claim", Text("timer_Taskday_1/ActionBtn/Text"));
@@ -76,7 +79,7 @@ public class TasksTests : HostTest
 		Launch(() => { PlayerPrefs.SetString("NowDate", Ago(25)); PlayerPrefs.SetFloat("Timer", 120); });
 		Assert.Equal("Day 1", Text("daily_tasks/day"));
 		Assert.StartsWith("2:", Text("timer_Taskday_1/Status"));
-		Relaunch(() => { PlayerPrefs.SetString("NowDate", Ago(25)); PlayerPrefs.SetString("Day", "day_7"); PlayerPrefs.SetString("DailyTaskAll", "Done"); });
+		Relaunch(() => { PlayerPrefs.SetString("NowDate", Ago(25)); PlayerPrefs.SetString("Day", "day_7"); PlayerPrefs.SetString("DailyTaskAll", "Done"); PlayerPrefs.SetString("kill_target_Taskday_1", "Claimed"); });
 		Assert.Equal("Day 1", Text("daily_tasks/day"));
 		Assert.Equal("0/3", Text("kill_target_Taskday_1/Status"));
 	}
@@ -101,6 +104,22 @@ public class TasksTests : HostTest
 		Game.Wait(2);
 		Assert.Equal(1500, PlayerPrefs.GetInt("total_cash"));
 		Assert.Equal(110, PlayerPrefs.GetInt("total_gold"));
+	}
+
+	[Fact]
+	public void AchievementsOfOneTypeKeepApartAndTheListIsRebuiltOnEnable()
+	{
+		Launch(() => PlayerPrefs.SetInt("Game_Chiefs_kills", 12));
+		var list = Get<GameAchievement>("achievements");
+		list.task_type[2] = "kill_chiefs";
+		list.task_target[2] = 20;
+		list.DrawingTasks();
+		list.transform.GetChild(7).GetComponent<GameAchievementComponents>().ActionBtn();
+		Assert.Equal("In progress", Text("AchievementNotDone/Title"));
+		list.gameObject.SetActive(false);
+		list.gameObject.SetActive(true);
+		Game.Wait(0.1f);
+		Assert.Equal(5, list.transform.childCount);
 	}
 
 	[Fact]
@@ -137,5 +156,10 @@ public class TasksTests : HostTest
 		Game.Wait(1);
 		Assert.Equal("Collect!\n100 Cash", Text("FreeCashTimeTxt"));
 		Assert.Equal(1100, PlayerPrefs.GetInt("total_cash"));
+		Game.Tap("FreeCash", "CollectTimerReward");
+		Relaunch();
+		Game.Tap("GameController", "freeCashButton");
+		Game.Wait(1);
+		Assert.Contains("00h 29m", Text("FreeCashTimeTxt"));
 	}
 }
