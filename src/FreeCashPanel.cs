@@ -86,7 +86,8 @@ public class FreeCashPanel : MonoBehaviour {
 			{
 				GameController gameController = FindObjectOfType<GameController>();
 				// Only a completed view pays; Skipped and Failed grant nothing.
-				gameController.UpdateCash(_value);
+				if (_reward == Zalrotro.RewardType.Gold) gameController.UpdateGold(_value);
+				else gameController.UpdateCash(_value);
 			}
 			break;
 		case RewardVideoResults.Skipped:
@@ -106,10 +107,10 @@ public class FreeCashPanel : MonoBehaviour {
 			// Subscribe only when an ad can show, otherwise the handler would linger with no
 			// callback to remove it.
 			IntegrationManager.Instance.OnRewardedVideoCallBack += videoCallback;
-			IntegrationManager.Instance.ShowUnityAds_RewardedVideo (Zalrotro.RewardType.Cash, 100);
+			IntegrationManager.Instance.ShowUnityAds_RewardedVideo (RewardType == rewards.Gold ? Zalrotro.RewardType.Gold : Zalrotro.RewardType.Cash, videoReward);
 		} else if (IntegrationManager.Instance.hasChartBoostAds_RewardedVideo ()) {
 			IntegrationManager.Instance.OnRewardedVideoCallBack += videoCallback;
-			IntegrationManager.Instance.ShowChartBoost_RewardedVideo (Zalrotro.RewardType.Cash, 100);
+			IntegrationManager.Instance.ShowChartBoost_RewardedVideo (RewardType == rewards.Gold ? Zalrotro.RewardType.Gold : Zalrotro.RewardType.Cash, videoReward);
 		}
 	}
 

@@ -769,7 +769,7 @@ public class GameController : MonoBehaviour {
     /// </summary>
     public void UpdateLevel(int inc)
     {
-        callback.text = "Level " + inc + " Up";
+        callback.text = "Level " + (PlayerPrefs.GetInt("curr_lvl") + inc) + " Up";
         setHeaderUI("lvl", inc);
     }
 

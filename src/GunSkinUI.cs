@@ -172,6 +172,7 @@ public class GunSkinUI : MonoBehaviour
                     BuyButton.SetActive(false);
                     EquipButton.SetActive(false);
                     RestoreButton.SetActive(true);
+                    Price.gameObject.SetActive(false);
                 }
 
                 else

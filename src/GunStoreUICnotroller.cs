@@ -175,7 +175,7 @@ public class GunStoreUICnotroller : MonoBehaviour {
 
         float Hou = Mathf.Floor(_time / 60);
 
-        float sec = _time % 60;
+        float sec = Mathf.Floor(_time % 60);
 
 
         string newTime = string.Empty;

@@ -233,7 +233,7 @@ public class PlayModes : MonoBehaviour
                 {
                     GameSeries[0].level_gun_type[i] = currentChildNode.InnerText.ToString();
                 }
-                if (currentChildNode.Name == "weather")
+                if (currentChildNode.Name == "weather" && i == PlayerPrefs.GetInt("CurrentRifleLevel") - 1)
                 {
                     GameSeries[0].weatherName = currentChildNode.InnerText.ToString();
                 }
@@ -303,8 +303,8 @@ public class PlayModes : MonoBehaviour
     public void DrawingUI_rifle()
     {
         GameSeries[0].panel_title_series.text = "Sniper Series";
-        GameSeries[0].panel_currentLevelText.text = GameSeries[0].level_number[(PlayerPrefs.GetInt("CurrentRifleLevel", 1)) - 1].ToString() + "/" + size.ToString();
-        GameSeries[0].currentLevel_info.text = GameSeries[0].level_number[(PlayerPrefs.GetInt("CurrentRifleLevel", 1)) - 1].ToString() + "/" + size.ToString();
+        GameSeries[0].panel_currentLevelText.text = GameSeries[0].level_number[(PlayerPrefs.GetInt("CurrentRifleLevel", 1)) - 1].ToString() + "/" + GameSeries[0].level_number.Length.ToString();
+        GameSeries[0].currentLevel_info.text = GameSeries[0].level_number[(PlayerPrefs.GetInt("CurrentRifleLevel", 1)) - 1].ToString() + "/" + GameSeries[0].level_number.Length.ToString();
         GameSeries[0].panel_currentObjText.text = GameSeries[0].level_objectives[(PlayerPrefs.GetInt("CurrentRifleLevel", 1)) - 1].ToString();
         GameSeries[0].panel_currentCashRewardText.text = GameSeries[0].level_reward_cash[(PlayerPrefs.GetInt("CurrentRifleLevel", 1)) - 1].ToString();
         GameSeries[0].panel_currentGoldRewardText.text = GameSeries[0].level_reward_gold[(PlayerPrefs.GetInt("CurrentRifleLevel", 1)) - 1].ToString();
@@ -395,7 +395,7 @@ public class PlayModes : MonoBehaviour
                 {
                     GameSeries[1].level_gun_type[i] = currentChildNode.InnerText.ToString();
                 }
-                if (currentChildNode.Name == "weather")
+                if (currentChildNode.Name == "weather" && i == PlayerPrefs.GetInt("CurrentShotgunLevel") - 1)
                 {
                     GameSeries[1].weatherName = currentChildNode.InnerText.ToString();
                 }

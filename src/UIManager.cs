@@ -378,7 +378,7 @@ public class UIManager : MonoBehaviour
                                 int minutes = Mathf.FloorToInt(GameData.AllSeason[i].listOfSeries[j].listOfLevels[k].LevelTime / 60F);
                                 int hours = Mathf.FloorToInt(minutes / 60F);
                                 int seconds = Mathf.FloorToInt(GameData.AllSeason[i].listOfSeries[j].listOfLevels[k].LevelTime - minutes * 60);
-                                LEVEL_TIME.text = string.Format("{00:00}:{01:00}:{02:00}",hours,minutes,seconds);
+                                LEVEL_TIME.text = string.Format("{00:00}:{01:00}:{02:00}",hours,minutes % 60,seconds);
                                 GameTime = GameData.AllSeason[i].listOfSeries[j].listOfLevels[k].LevelTime;
                                 //TIME
                                 cash = GameData.AllSeason[i].listOfSeries[j].listOfLevels[k].CashReward;
