@@ -86,7 +86,8 @@ public class FreeCashPanel : MonoBehaviour {
 			{
 				GameController gameController = FindObjectOfType<GameController>();
 				// Only a completed view pays; Skipped and Failed grant nothing.
-				gameController.UpdateCash(_value);
+				if (_reward == Zalrotro.RewardType.Gold) gameController.UpdateGold(_value);
+				else gameController.UpdateCash(_value);
 			}
 			break;
 		case RewardVideoResults.Skipped:
@@ -106,10 +107,10 @@ public class FreeCashPanel : MonoBehaviour {
 			// Subscribe only when an ad can show, otherwise the handler would linger with no
 			// callback to remove it.
 			IntegrationManager.Instance.OnRewardedVideoCallBack += videoCallback;
-			IntegrationManager.Instance.ShowUnityAds_RewardedVideo (Zalrotro.RewardType.Cash, 100);
+			IntegrationManager.Instance.ShowUnityAds_RewardedVideo (RewardType == rewards.Gold ? Zalrotro.RewardType.Gold : Zalrotro.RewardType.Cash, videoReward);
 		} else if (IntegrationManager.Instance.hasChartBoostAds_RewardedVideo ()) {
 			IntegrationManager.Instance.OnRewardedVideoCallBack += videoCallback;
-			IntegrationManager.Instance.ShowChartBoost_RewardedVideo (Zalrotro.RewardType.Cash, 100);
+			IntegrationManager.Instance.ShowChartBoost_RewardedVideo (RewardType == rewards.Gold ? Zalrotro.RewardType.Gold : Zalrotro.RewardType.Cash, videoReward);
 		}
 	}
 
@@ -127,6 +128,7 @@ public class FreeCashPanel : MonoBehaviour {
 			// needs the whole wait even across restarts.
 			canCollectReward = false;
 			PlayerPrefs.SetFloat ("RewardTimer", TimeInSecondsToRewardAfter);
+			PlayerPrefs.SetString ("LastGameTime", DateTime.Now.ToBinary().ToString());
 			rewardTime = PlayerPrefs.GetFloat ("RewardTimer");
 			OpenPanel ("TimerRewardPanel_No_Timer");
 		} else {
@@ -150,7 +152,7 @@ public class FreeCashPanel : MonoBehaviour {
 		} else {
 			currentDate = DateTime.Now;
 			// LastGameTime holds DateTime.ToBinary as a decimal string; it is written below on
-			// first run and on closing the main panel.
+			// first run, on collecting and on closing the main panel.
 			long temp = Convert.ToInt64 (PlayerPrefs.GetString ("LastGameTime"));
 			DateTime oldDate = DateTime.FromBinary (temp);
 
@@ -167,8 +169,8 @@ public class FreeCashPanel : MonoBehaviour {
 				FreeCashTimeTxt.text = "Collect!\n" + TimerReward.ToString () + " " +RewardType.ToString();
 			}
 		}
-		// Only seeds the timestamp; later values come from ClosePanel so the time away is measured
-		// from when the panel was left.
+		// Only seeds the timestamp; later values come from CollectTimerReward and ClosePanel so the
+		// time away is measured from when the reward was taken or the panel was left.
 		if (PlayerPrefs.HasKey ("LastGameTime") == false) {
 			PlayerPrefs.SetString ("LastGameTime", DateTime.Now.ToBinary().ToString());
 		}
