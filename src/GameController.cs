@@ -262,8 +262,9 @@ public class GameController : MonoBehaviour {
             xpBar.fillAmount = (float)currentXp / (float)nextTargetXp;
 
             // Overflow carries into the next level. For example, 130 XP against a need of 100
-            // stores 30, then raises the level by 1.
-            if (currentXp >= nextTargetXp)
+            // stores 30, then raises the level by 1. Past the data's last level the need is 0 and
+            // no level is gained.
+            if (currentXp >= nextTargetXp && nextTargetXp > 0)
             {
                 var dev = currentXp - nextTargetXp;
                 PlayerPrefs.SetInt("curr_xp", dev);

@@ -73,6 +73,9 @@ public class StartTests : HostTest
 		Assert.Equal("1600", Text("Header/Cash"));
 		Assert.Equal("2", Text("Header/Level"));
 		Assert.Null(Game.Find("FirstTimePopUp"));
+		// A player past the data's last level starts at that level.
+		Relaunch(() => PlayerPrefs.SetInt("curr_lvl", 11));
+		Assert.Equal("11", Text("Header/Level"));
 	}
 
 	[Fact]
