@@ -21,7 +21,7 @@ public class LoadAssets : MonoBehaviour
     public int columnCount = 1;
     public GameObject ItemPrefeb;
     int counter;
-    int counter2;
+    int gameCount;
     IEnumerator Start()
     {
 
@@ -102,19 +102,19 @@ public class LoadAssets : MonoBehaviour
         {
 
 
-            PlayerPrefs.SetString("PlayStoreLink" + counter2, node.SelectSingleNode("PlayStoreLink").InnerText);
+            PlayerPrefs.SetString("PlayStoreLink" + gameCount, node.SelectSingleNode("PlayStoreLink").InnerText);
 
 
 
-            PlayerPrefs.SetString("IconLink" + counter2, node.SelectSingleNode("IconLink").InnerText);
+            PlayerPrefs.SetString("IconLink" + gameCount, node.SelectSingleNode("IconLink").InnerText);
 
 
             if (counter < URL.Length)
             {
 
-                URL[counter2] = node.SelectSingleNode("IconLink").InnerText;
-                OpenURL[counter2] = node.SelectSingleNode("PlayStoreLink").InnerText;
-                counter2++;
+                URL[gameCount] = node.SelectSingleNode("IconLink").InnerText;
+                OpenURL[gameCount] = node.SelectSingleNode("PlayStoreLink").InnerText;
+                gameCount++;
             }
 
 
@@ -162,11 +162,11 @@ public class LoadAssets : MonoBehaviour
     IEnumerator GetFeature(int counter)
     {
         string url = FeatureURL;
-        Texture2D texture2 = new Texture2D(1, 1);
+        Texture2D texture = new Texture2D(1, 1);
         WWW www = new WWW(url);
         yield return www;
-        www.LoadImageIntoTexture(texture2);
-        FeatureTex = texture2;
+        www.LoadImageIntoTexture(texture);
+        FeatureTex = texture;
         Feature.sprite = Sprite.Create(FeatureTex, new Rect(0, 0, FeatureTex.width, FeatureTex.height), new Vector2());
 
     }
@@ -197,7 +197,7 @@ public class LoadAssets : MonoBehaviour
     void OnClicked(string button)
     {
         print(button);
-        int tempInt = int.Parse(button);
-        Application.OpenURL(OpenURL[tempInt - 1]);
+        int itemNumber = int.Parse(button);
+        Application.OpenURL(OpenURL[itemNumber - 1]);
     }
 }

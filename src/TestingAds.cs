@@ -16,33 +16,33 @@ public class TestingAds : MonoBehaviour {
 	/// Matching is exact and case-sensitive. Unknown commands are ignored, and a null argument
 	/// throws.
 	/// </summary>
-	public void TestThis (string _xyz) {
-		if (_xyz.Equals("ShowBanner")) {
+	public void TestThis (string command) {
+		if (command.Equals("ShowBanner")) {
 			IntegrationManager.Instance.ShowBanner ();
-		}else if (_xyz.Equals("HideBanner")) {
+		}else if (command.Equals("HideBanner")) {
 			IntegrationManager.Instance.HideBanner ();
-		}else if (_xyz.Equals("ShowInterstitial")) {
+		}else if (command.Equals("ShowInterstitial")) {
 			IntegrationManager.Instance.ShowAdmobInterstetials ();
-		}else if (_xyz.Equals("ShowUnitySkip")) {
+		}else if (command.Equals("ShowUnitySkip")) {
 			IntegrationManager.Instance.ShowUnity_SkipableVideo ();
-		}else if (_xyz.Equals("ShowUnityRewarded")) {
+		}else if (command.Equals("ShowUnityRewarded")) {
 			if (IntegrationManager.Instance.hasUnityAds_RewardedVideo ()) {
 				// The handler is subscribed just before showing, and it removes itself, so each
 				// press gets one callback. When no video is available, nothing is subscribed.
 				IntegrationManager.Instance.OnRewardedVideoCallBack += RewardedVideoResult;
 				IntegrationManager.Instance.ShowUnityAds_RewardedVideo (RewardType.Cash,100);
 			}
-		}else if (_xyz.Equals("ShowChartboostInterstitial")) {
+		}else if (command.Equals("ShowChartboostInterstitial")) {
 			IntegrationManager.Instance.ShowChartBoost_Interstitial ();
-		}else if (_xyz.Equals("ShowChartboostVideo")) {
+		}else if (command.Equals("ShowChartboostVideo")) {
 			IntegrationManager.Instance.ShowChartBoost_RewardedVideo (RewardType.Gold,50);
-		}else if (_xyz.Equals("CashPack")) {
+		}else if (command.Equals("CashPack")) {
 			if (IntegrationManager.Instance.hasInappPurchases) {
 				// Subscribed the same way; InappPurchased unsubscribes after the first result.
 				IntegrationManager.Instance.OnItemPurchased += InappPurchased;
 				IntegrationManager.Instance.Purchase_Consumable("cp_1");
 			}
-		}else if (_xyz.Equals("Share")) {
+		}else if (command.Equals("Share")) {
 			IntegrationManager.Instance.Share ();
 		}
 	}

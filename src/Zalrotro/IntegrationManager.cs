@@ -78,16 +78,16 @@ public class IntegrationManager : MonoBehaviour
 	{
 		// The Loading prefab's component performs the scene load. The instance is parented to the
 		// current canvas afterwards.
-		GameObject instNotif = (GameObject)Instantiate (Loading);
-		instNotif.GetComponent<Loading>().LoadScene(sceneName);
-		instNotif.transform.SetParent (GetCanvas().transform,false);
+		GameObject instLoading = (GameObject)Instantiate (Loading);
+		instLoading.GetComponent<Loading>().LoadScene(sceneName);
+		instLoading.transform.SetParent (GetCanvas().transform,false);
 	}
 
 	public void LoadScene(int sceneIndex)
 	{
-		GameObject instNotif = (GameObject)Instantiate (Loading);
-		instNotif.GetComponent<Loading>().LoadScene(sceneIndex);
-		instNotif.transform.SetParent (GetCanvas().transform,false);
+		GameObject instLoading = (GameObject)Instantiate (Loading);
+		instLoading.GetComponent<Loading>().LoadScene(sceneIndex);
+		instLoading.transform.SetParent (GetCanvas().transform,false);
 	}
 
 
