@@ -44,7 +44,7 @@ public class Initializer : MonoBehaviour {
 		void HidePreloader()
 		{
 			AndroidNativeUtility.HidePreloader ();
-			GameObject loadingObj = Instantiate (LoadingPrefab) as GameObject;
+			GameObject loadingObj = Instantiate (LoadingPrefab);
 			loadingObj.GetComponent<Loading> ().LoadScene (YourFirstGameLevelName);
 			// The loading UI is parented to the canvas without keeping world position, so it lays
 			// out in canvas space.

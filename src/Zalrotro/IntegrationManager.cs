@@ -68,7 +68,7 @@ public class IntegrationManager : MonoBehaviour
 	/// </summary>
 	public void ShowDialogue(string label,string desc,string btnTxt,string action)
 	{
-		GameObject instDialog = (GameObject)Instantiate (DialogBox);
+		GameObject instDialog = Instantiate (DialogBox);
 		instDialog.transform.SetParent (GetCanvas().transform,false);
 		DialogBox _dialog = instDialog.GetComponent<DialogBox> ();
 		_dialog.setDialog (label,desc,btnTxt,action);
@@ -78,14 +78,14 @@ public class IntegrationManager : MonoBehaviour
 	{
 		// The Loading prefab's component performs the scene load. The instance is parented to the
 		// current canvas afterwards.
-		GameObject instLoading = (GameObject)Instantiate (Loading);
+		GameObject instLoading = Instantiate (Loading);
 		instLoading.GetComponent<Loading>().LoadScene(sceneName);
 		instLoading.transform.SetParent (GetCanvas().transform,false);
 	}
 
 	public void LoadScene(int sceneIndex)
 	{
-		GameObject instLoading = (GameObject)Instantiate (Loading);
+		GameObject instLoading = Instantiate (Loading);
 		instLoading.GetComponent<Loading>().LoadScene(sceneIndex);
 		instLoading.transform.SetParent (GetCanvas().transform,false);
 	}
@@ -721,7 +721,7 @@ public class IntegrationManager : MonoBehaviour
 
 				// Every billing and purchase dialog appears only when ShowDialog is set, and each
 				// one is named "MyPopup".
-				GameObject instDialog = (GameObject)Instantiate (DialogBox);
+				GameObject instDialog = Instantiate (DialogBox);
 				instDialog.name = "MyPopup";
 				instDialog.transform.SetParent (CanvasObj.transform, false);
 				instDialog.GetComponent<DialogBox> ().setDialog ("Billing Initiated Success", "Successful to purchased (inapp)", "OK", "ok");
@@ -729,7 +729,7 @@ public class IntegrationManager : MonoBehaviour
 		} else {
 
 			if (ShowDialog) {
-				GameObject instDialog = (GameObject)Instantiate (DialogBox);
+				GameObject instDialog = Instantiate (DialogBox);
 				instDialog.name = "MyPopup";
 				instDialog.transform.SetParent (CanvasObj.transform, false);
 				instDialog.GetComponent<DialogBox> ().setDialog ("Billing Initiated Failed", "Failed to purchased (inapp)", "OK", "ok");
@@ -750,7 +750,7 @@ public class IntegrationManager : MonoBehaviour
 		if(result.isSuccess)
 		{
 			if (ShowDialog) {
-				GameObject instDialog = (GameObject)Instantiate (DialogBox);
+				GameObject instDialog = Instantiate (DialogBox);
 				instDialog.name = "MyPopup";
 				instDialog.transform.SetParent (CanvasObj.transform, false);
 				string _dialogText = "InApps Successful Purchase_" + result.product.id;
@@ -781,7 +781,7 @@ public class IntegrationManager : MonoBehaviour
 
 		} else {
 			if (ShowDialog) {
-				GameObject instDialog = (GameObject)Instantiate (DialogBox);
+				GameObject instDialog = Instantiate (DialogBox);
 				instDialog.name = "MyPopup";
 				instDialog.transform.SetParent (CanvasObj.transform, false);
 				string _dialogText = "Inapp manager not initiated (Inapp)";
@@ -802,7 +802,7 @@ public class IntegrationManager : MonoBehaviour
 			// flow.
 			if(UM_InAppPurchaseManager.Client.IsProductPurchased(InAppID)) {
 				if (ShowDialog) {
-					GameObject instDialog = (GameObject)Instantiate (DialogBox);
+					GameObject instDialog = Instantiate (DialogBox);
 					instDialog.name = "MyPopup";
 					instDialog.transform.SetParent (CanvasObj.transform, false);
 					string _dialogText = "You have already purchased this product: " + InAppID+" (Inapp)";
@@ -819,7 +819,7 @@ public class IntegrationManager : MonoBehaviour
 			}
 		} else {
 			if (ShowDialog) {
-				GameObject instDialog = (GameObject)Instantiate (DialogBox);
+				GameObject instDialog = Instantiate (DialogBox);
 				instDialog.name = "MyPopup";
 				instDialog.transform.SetParent (CanvasObj.transform, false);
 				string _dialogText = "Inapp manager not initiated (Inapp)";
@@ -838,7 +838,7 @@ public class IntegrationManager : MonoBehaviour
 
 		}else {
 			if (ShowDialog) {
-				GameObject instDialog = (GameObject)Instantiate (DialogBox);
+				GameObject instDialog = Instantiate (DialogBox);
 				instDialog.name = "MyPopup";
 				instDialog.transform.SetParent (CanvasObj.transform, false);
 				string _dialogText = "Inapp manager not initiated (Inapp)";
