@@ -328,9 +328,7 @@ public class IntegrationManager : MonoBehaviour
 	public void StartUnityAds()
 	{
 		// The Game ID always comes from UnityAdsIDs, and test mode comes from UnityTestAds.
-		string gameId = null;
-
-		gameId = UnityAdsIDs;
+		string gameId = UnityAdsIDs;
 
 
 		// An empty Game ID only logs an error and leaves Unity Ads uninitialised, so the IsReady
@@ -849,10 +847,8 @@ public class IntegrationManager : MonoBehaviour
 
 	public string getLocalizePrice(string ProductID)
 	{
-		string _price = string.Empty;
 		// Reads from the Android inventory, so the product's details must already be loaded there.
-		_price = AndroidInAppPurchaseManager.Client.Inventory.GetProductDetails (ProductID).LocalizedPrice;
-		return _price;
+		return AndroidInAppPurchaseManager.Client.Inventory.GetProductDetails (ProductID).LocalizedPrice;
 	}
 
 
