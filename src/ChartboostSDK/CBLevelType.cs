@@ -1,8 +1,5 @@
 namespace ChartboostSDK
 {
-	/// <summary>
-	/// Explicit values start at 1, so none of them is zero.
-	/// </summary>
 	public enum CBLevelType
 	{
 		HIGHEST_LEVEL_REACHED = 1,
