@@ -441,7 +441,7 @@ public class GamePlayController : MonoBehaviour
 		
 		if(gameStatus.Equals("paused"))
 		{
-			GameObject obj = Instantiate(LoadingObj) as GameObject;
+			GameObject obj = Instantiate(LoadingObj);
 			obj.name = "Loading...";
 		
 			
@@ -509,7 +509,7 @@ public class GamePlayController : MonoBehaviour
 				GetComponent<AudioSource>().PlayOneShot(click);
 			}
 			isPause = true;
-			GameObject obj = Instantiate(pauseMenu) as GameObject;
+			GameObject obj = Instantiate(pauseMenu);
 			Time.timeScale = 0;	
 			obj.transform.SetParent(CanvasObj.transform, false);
 			obj.name = "PauseMenu";

@@ -100,7 +100,7 @@ public class GameUp : MonoBehaviour
             {
                 audioSource2.PlayOneShot(TypeWriteSound);
             }
-           tempVal = Mathf.MoveTowards(tempVal, (float)score,700f*Time.deltaTime);
+           tempVal = Mathf.MoveTowards(tempVal, score,700f*Time.deltaTime);
             totalScore = (int)tempVal;
             ScoreTxt.text = totalScore.ToString();
             yield return null;
@@ -117,7 +117,7 @@ public class GameUp : MonoBehaviour
             {
                 audioSource2.PlayOneShot(TypeWriteSound);
             }
-            tempVal = Mathf.MoveTowards(tempVal, (float)bonus, 700f * Time.deltaTime);
+            tempVal = Mathf.MoveTowards(tempVal, bonus, 700f * Time.deltaTime);
             totalBonus = (int)tempVal;
             BonusRewardCash.text = totalBonus.ToString();
             yield return null;
@@ -136,7 +136,7 @@ public class GameUp : MonoBehaviour
             {
                 audioSource2.PlayOneShot(TypeWriteSound);
             }
-            tempVal = Mathf.MoveTowards(tempVal, (float)RewardCash, 700f * Time.deltaTime);
+            tempVal = Mathf.MoveTowards(tempVal, RewardCash, 700f * Time.deltaTime);
             TotalCashReward = (int)tempVal;
             LevelRewardCash.text = TotalCashReward.ToString();
             yield return null;
@@ -205,7 +205,7 @@ public class GameUp : MonoBehaviour
             {
                 audioSource2.PlayOneShot(TypeWriteSound);
             }
-            tempVal = Mathf.MoveTowards(tempVal, (float)score, 700f * Time.deltaTime);
+            tempVal = Mathf.MoveTowards(tempVal, score, 700f * Time.deltaTime);
             totalScore = (int)tempVal;
             ScoreTxt.text = totalScore.ToString();
             yield return null;
@@ -220,7 +220,7 @@ public class GameUp : MonoBehaviour
             {
                 audioSource2.PlayOneShot(TypeWriteSound);
             }
-            tempVal = Mathf.MoveTowards(tempVal, (float)bonus, 700f * Time.deltaTime);
+            tempVal = Mathf.MoveTowards(tempVal, bonus, 700f * Time.deltaTime);
             totalBonus = (int)tempVal;
             BonusRewardCash.text = totalBonus.ToString();
             yield return null;

@@ -210,7 +210,7 @@ public class SlomoSniperX : MonoBehaviour
         hitPos = hitPoint;
 
         bulletTime = Time.realtimeSinceStartup;
-        bull = Instantiate(Bullet, _position, Quaternion.LookRotation(_direction)) as GameObject;
+        bull = Instantiate(Bullet, _position, Quaternion.LookRotation(_direction));
         bull.GetComponent<SlomoBullet>().BulletBackEffect.SetActive(true);
         bull.GetComponent<SlomoBullet>().BulletSpeedUpEffect.SetActive(false);
 

@@ -167,7 +167,7 @@ public class SlowMotionEffect : MonoBehaviour
         target = _target;
         hitPOs = hitPoint;
         bulletTime = Time.realtimeSinceStartup;
-        bull = Instantiate(Bullet, _position, Quaternion.LookRotation(_direction)) as GameObject;
+        bull = Instantiate(Bullet, _position, Quaternion.LookRotation(_direction));
         // Seconds of flight at the bullet's own speed. For example, 300 units at 600 per second
         // gives 0.5.
         HitTime = (distance / bull.GetComponent<SlomoBullet>().getSpeed());
@@ -250,7 +250,7 @@ public class SlowMotionEffect : MonoBehaviour
             // appeared.
             if (StepsOfCamera[index].particles != null && StepsOfCamera[index].isParticles && particlesIndex < index)
             {
-                GameObject Obj = Instantiate(StepsOfCamera[index].particles.gameObject, bull.transform.position, Quaternion.identity) as GameObject;
+                GameObject Obj = Instantiate(StepsOfCamera[index].particles.gameObject, bull.transform.position, Quaternion.identity);
                 Obj.transform.parent = null;
                 Destroy(Obj, HitTime + 1);
                 // Noted so the burst spawns once per stage of a shot instead of every physics tick.
