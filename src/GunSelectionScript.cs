@@ -233,8 +233,6 @@ public class GunSelectionScript : MonoBehaviour
 	public void UpdateAllText ()
 	{
 		foreach (GunStoreController.GunStats guns in GunStoreController.Instance.AllGunsStat) {
-			float time = GunStoreController.Instance.GetGunTime(guns.GunName);
-			
 			UpdateTimerText (guns.GunName);
 		}
 	}

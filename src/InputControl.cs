@@ -519,8 +519,7 @@ public class InputControl : MonoBehaviour {
 		// Example: input 0.5 gives 0.25*0.5*2 = 0.25 before the frame factor, so output grows with
 		// the square of the input and keeps its sign. At 60 fps Time.smoothDeltaTime*60 is about
 		// 1, so the result is frame-rate independent.
-		float ouput = (0.25f * (input) * (Mathf.Abs(input) * 4)) * Time.smoothDeltaTime * 60f;
-		return ouput;
+		return (0.25f * (input) * (Mathf.Abs(input) * 4)) * Time.smoothDeltaTime * 60f;
 	}
 
 }
