@@ -210,21 +210,21 @@ public class SlowMotionEffect : MonoBehaviour
             {
                 // tempZ is the camera z captured at impact, so the front view only slides along z
                 // to that point plus the offset.
-                float d2 = Mathf.Lerp(myCam.transform.position.z, tempZ + cameraViewAfterHit.z, Time.deltaTime * 2f);
+                float d2 = Mathf.Lerp(myCam.transform.position.z, tempZ + cameraViewAfterHit.z, Time.deltaTime * speedOfPose);
                 myCam.transform.position = new Vector3(myCam.transform.position.x, myCam.transform.position.y, d2);
             }
             else if (HitView == afterHit.left || HitView == afterHit.right)
             {
                 // Here x and y move toward the rolled view as offsets from the impact point.
-                float xx = Mathf.Lerp(myCam.transform.position.x, tempX + viewAfterHit.x, Time.deltaTime * 2f);
-                float yy = Mathf.Lerp(myCam.transform.position.y, tempY + viewAfterHit.y, Time.deltaTime * 2f);
+                float xx = Mathf.Lerp(myCam.transform.position.x, tempX + viewAfterHit.x, Time.deltaTime * speedOfPose);
+                float yy = Mathf.Lerp(myCam.transform.position.y, tempY + viewAfterHit.y, Time.deltaTime * speedOfPose);
                 myCam.transform.position = new Vector3(xx, yy, myCam.transform.position.z);
             }
             else if (HitView == afterHit.random)
             {
-                float xx = Mathf.Lerp(myCam.transform.position.x, tempX + viewAfterHit.x, Time.deltaTime * 2f);
-                float yy = Mathf.Lerp(myCam.transform.position.y, tempY + viewAfterHit.y, Time.deltaTime * 2f);
-                float zz = Mathf.Lerp(myCam.transform.position.z, tempZ + viewAfterHit.z, Time.deltaTime * 2f);
+                float xx = Mathf.Lerp(myCam.transform.position.x, tempX + viewAfterHit.x, Time.deltaTime * speedOfPose);
+                float yy = Mathf.Lerp(myCam.transform.position.y, tempY + viewAfterHit.y, Time.deltaTime * speedOfPose);
+                float zz = Mathf.Lerp(myCam.transform.position.z, tempZ + viewAfterHit.z, Time.deltaTime * speedOfPose);
                 myCam.transform.position = new Vector3(xx, yy, zz);
             }
         }
