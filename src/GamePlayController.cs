@@ -198,10 +198,10 @@ public class GamePlayController : MonoBehaviour
 	{
 		hitText.text = name + " Shot";
 		hitText.CrossFadeAlpha(1, 0.2f, true);
-		StartCoroutine (delayed());
+		StartCoroutine (fadeOutHitText());
 	}
 	
-	IEnumerator delayed()
+	IEnumerator fadeOutHitText()
 	{
 		yield return new WaitForSeconds(2f);
 		hitText.CrossFadeAlpha(0, 0.2f, true);
@@ -335,30 +335,30 @@ public class GamePlayController : MonoBehaviour
 			
 			LevelStatusMsg.gameObject.SetActive(true);
 			float health = ref_FPSPlayer.hitPoints;
-			int randomStars = 0;
+			int stars = 0;
 			// Stars follow the remaining hit points: above 100 gives 3, above 50 gives 2, anything
 			// else gives 1. StarsActive must hold at least three entries or the loop below goes
 			// out of range.
 			if (health > 100)
 			{
-				randomStars = 3;
+				stars = 3;
 			}
 			else if( health > 50)
 			{
-				randomStars = 2;
+				stars = 2;
 			}
 			else
 			{
-				randomStars = 1;
+				stars = 1;
 			}
 			int i = 0;
-			while( randomStars > 0)
+			while( stars > 0)
 			{
 				StarsActive[i].SetActive(true);
 				LeanTween.move(StarsActive[i].GetComponent<RectTransform>(),Vector3.zero,0.5f).setEase(LeanTweenType.easeInOutBack);
 				LevelAudio.PlayOneShot(LevelSound);
 				yield return new WaitForSeconds(0.5f);
-				randomStars--;
+				stars--;
 				i++;
 			}
 			string msg = MissionCompleteMsg[level];

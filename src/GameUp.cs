@@ -41,7 +41,7 @@ public class GameUp : MonoBehaviour
     /// Reward multiplier, starting at 1; each successful rewarded video adds one, so one success
     /// shows and collects twice the score.
     /// </summary>
-    int counter = 1;
+    int rewardMultiplier = 1;
 
     public int xpBoost;
     public int targetXp;
@@ -59,7 +59,7 @@ public class GameUp : MonoBehaviour
     /// Shared by every count-up loop; the score loop starts from whatever value it holds, and the
     /// bonus and cash loops reset it to 0 first.
     /// </summary>
-    float tempVal;
+    float countUpValue;
     private void OnEnable()
     {
         if (LvLParticles != null)
@@ -90,7 +90,7 @@ public class GameUp : MonoBehaviour
         ScoreObject.transform.localScale = Vector3.one * 2f;
         ScoreObject.SetActive(true);
         LeanTween.scale(ScoreObject, Vector3.one, .5f).setEase(LeanTweenType.easeInBounce);
-        // MoveTowards clamps at the target, so tempVal lands exactly on score and the loop ends;
+        // MoveTowards clamps at the target, so countUpValue lands exactly on score and the loop ends;
         // with score 1400 it takes about two seconds of frames.
         while (totalScore != score)
         {
@@ -100,8 +100,8 @@ public class GameUp : MonoBehaviour
             {
                 audioSource2.PlayOneShot(TypeWriteSound);
             }
-           tempVal = Mathf.MoveTowards(tempVal, score,700f*Time.deltaTime);
-            totalScore = (int)tempVal;
+           countUpValue = Mathf.MoveTowards(countUpValue, score,700f*Time.deltaTime);
+            totalScore = (int)countUpValue;
             ScoreTxt.text = totalScore.ToString();
             yield return null;
         }
@@ -110,15 +110,15 @@ public class GameUp : MonoBehaviour
         BonusObject.transform.localScale = Vector3.one * 2f;
         BonusObject.SetActive(true);
         LeanTween.scale(BonusObject, Vector3.one, .5f).setEase(LeanTweenType.easeInBounce);
-        tempVal = 0;
+        countUpValue = 0;
         while (totalBonus != bonus)
         {
             if (!audioSource.isPlaying)
             {
                 audioSource2.PlayOneShot(TypeWriteSound);
             }
-            tempVal = Mathf.MoveTowards(tempVal, bonus, 700f * Time.deltaTime);
-            totalBonus = (int)tempVal;
+            countUpValue = Mathf.MoveTowards(countUpValue, bonus, 700f * Time.deltaTime);
+            totalBonus = (int)countUpValue;
             BonusRewardCash.text = totalBonus.ToString();
             yield return null;
         }
@@ -129,15 +129,15 @@ public class GameUp : MonoBehaviour
         RewardPanel.transform.localScale = Vector3.one * 2f;
         RewardPanel.SetActive(true);
         LeanTween.scale(RewardPanel, Vector3.one, .5f).setEase(LeanTweenType.easeInBounce);
-        tempVal = 0;
+        countUpValue = 0;
         while (TotalCashReward != RewardCash)
         {
             if (!audioSource.isPlaying)
             {
                 audioSource2.PlayOneShot(TypeWriteSound);
             }
-            tempVal = Mathf.MoveTowards(tempVal, RewardCash, 700f * Time.deltaTime);
-            TotalCashReward = (int)tempVal;
+            countUpValue = Mathf.MoveTowards(countUpValue, RewardCash, 700f * Time.deltaTime);
+            TotalCashReward = (int)countUpValue;
             LevelRewardCash.text = TotalCashReward.ToString();
             yield return null;
         }
@@ -205,23 +205,23 @@ public class GameUp : MonoBehaviour
             {
                 audioSource2.PlayOneShot(TypeWriteSound);
             }
-            tempVal = Mathf.MoveTowards(tempVal, score, 700f * Time.deltaTime);
-            totalScore = (int)tempVal;
+            countUpValue = Mathf.MoveTowards(countUpValue, score, 700f * Time.deltaTime);
+            totalScore = (int)countUpValue;
             ScoreTxt.text = totalScore.ToString();
             yield return null;
         }
         BonusObject.transform.localScale = Vector3.one * 2f;
         BonusObject.SetActive(true);
         LeanTween.scale(BonusObject, Vector3.one, .5f).setEase(LeanTweenType.easeInBounce);
-        tempVal = 0;
+        countUpValue = 0;
         while (totalBonus != bonus)
         {
             if (!audioSource.isPlaying)
             {
                 audioSource2.PlayOneShot(TypeWriteSound);
             }
-            tempVal = Mathf.MoveTowards(tempVal, bonus, 700f * Time.deltaTime);
-            totalBonus = (int)tempVal;
+            countUpValue = Mathf.MoveTowards(countUpValue, bonus, 700f * Time.deltaTime);
+            totalBonus = (int)countUpValue;
             BonusRewardCash.text = totalBonus.ToString();
             yield return null;
         }
@@ -316,13 +316,13 @@ PlayerPrefs.SetString("Review", "NotDone");
         }
     }
     /// <summary>
-    /// Grants cash, gold and the score, each multiplied by counter.
+    /// Grants cash, gold and the score, each multiplied by rewardMultiplier.
     /// </summary>
     public void collectReward()
     {
-        GameC.UpdateCash(PlayerPrefs.GetInt("CashReward")*counter);
-        GameC.UpdateGold(PlayerPrefs.GetInt("GoldReward")*counter);
-        GameC.UpdateScore(PlayerPrefs.GetInt("PlayerGameScore")*counter);
+        GameC.UpdateCash(PlayerPrefs.GetInt("CashReward")*rewardMultiplier);
+        GameC.UpdateGold(PlayerPrefs.GetInt("GoldReward")*rewardMultiplier);
+        GameC.UpdateScore(PlayerPrefs.GetInt("PlayerGameScore")*rewardMultiplier);
         GamePlayController.isOver = false;
         reset();
     }
@@ -340,13 +340,13 @@ PlayerPrefs.SetString("Review", "NotDone");
             else if (_result == Zalrotro.RewardVideoResults.Completed)
             {
               messageBox.GetComponent<MessageBoxZalrotro>().UpdateMessage("congrats! reward has been doubled.");
-                counter++;
+                rewardMultiplier++;
                 // Only the displayed texts are multiplied here; the stored prefs keep the base
                 // values.
-                LevelRewardCash.text = (PlayerPrefs.GetInt("CashReward") * counter).ToString();
-                LevelRewardGold.text = (PlayerPrefs.GetInt("GoldReward") * counter).ToString();
-                BonusRewardCash.text = (PlayerPrefs.GetInt("LevelBonus") * counter).ToString();
-                ScoreTxt.text = (PlayerPrefs.GetInt("PlayerGameScore") * counter).ToString();
+                LevelRewardCash.text = (PlayerPrefs.GetInt("CashReward") * rewardMultiplier).ToString();
+                LevelRewardGold.text = (PlayerPrefs.GetInt("GoldReward") * rewardMultiplier).ToString();
+                BonusRewardCash.text = (PlayerPrefs.GetInt("LevelBonus") * rewardMultiplier).ToString();
+                ScoreTxt.text = (PlayerPrefs.GetInt("PlayerGameScore") * rewardMultiplier).ToString();
             }
             else if (_result == Zalrotro.RewardVideoResults.Skipped)
             {

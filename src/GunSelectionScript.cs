@@ -39,14 +39,14 @@ public class GunSelectionScript : MonoBehaviour
 	public GameObject LoadingPanel;
 	public GameObject GunSelectionPanel;
 	public Text LoadingCounter;
-	private int tempLoadingCountDown = 5;
+	private int loadingCountDown = 5;
 
 	public GunsTextures[] gunsTexture;
 
 	void Start ()
 	{
 		// "Select Gun" labels take back the text colour the buttons were made with.
-		tempColor = Buttons [0].GetComponentInChildren<Text> ().color;
+		selectGunTextColor = Buttons [0].GetComponentInChildren<Text> ().color;
 		GunSelectionPanel.SetActive (true);
 		// Every rifle is reset to unavailable first, so only the PlayerPrefs checks below can mark
 		// one as available.
@@ -197,21 +197,21 @@ public class GunSelectionScript : MonoBehaviour
 	IEnumerator LoadingStart ()
 	{
 
-		float temp = 6f;
+		float timeLeft = 6f;
 		LoadingPanel.SetActive (true);
 
-		while (temp > 0) {
+		while (timeLeft > 0) {
 			// Counts from 6 down to 0 at one unit per second of scaled time. The int cast
 			// truncates, so the label shows 5 to 1, then "Lets Go" for the last second, followed
 			// by a 1.5 s pause. With Time.timeScale at 0 it never advances.
-			temp = Mathf.MoveTowards (temp, 0, 1 * Time.deltaTime);
-			tempLoadingCountDown = (int)temp;
+			timeLeft = Mathf.MoveTowards (timeLeft, 0, 1 * Time.deltaTime);
+			loadingCountDown = (int)timeLeft;
 
-			if (tempLoadingCountDown == 0) {
+			if (loadingCountDown == 0) {
 				LoadingCounter.text = "Lets Go";
 
 			} else {
-				LoadingCounter.text = tempLoadingCountDown.ToString ();
+				LoadingCounter.text = loadingCountDown.ToString ();
 			}
 			yield return null;
 		}
@@ -275,7 +275,7 @@ public class GunSelectionScript : MonoBehaviour
 			} else {
 				Buttons [0].GetComponent<Image> ().sprite = ButtonsColor [1];
 				Buttons [0].GetComponentInChildren<Text> ().text = "Select Gun";
-				Buttons [0].GetComponentInChildren<Text> ().color = tempColor;
+				Buttons [0].GetComponentInChildren<Text> ().color = selectGunTextColor;
 			}
 			break;
 		case "Rifle SVD":
@@ -286,7 +286,7 @@ public class GunSelectionScript : MonoBehaviour
 			} else {
 				Buttons [1].GetComponent<Image> ().sprite = ButtonsColor [1];
 				Buttons [1].GetComponentInChildren<Text> ().text = "Select Gun";
-				Buttons [1].GetComponentInChildren<Text> ().color = tempColor;
+				Buttons [1].GetComponentInChildren<Text> ().color = selectGunTextColor;
 			}
 			break;
 		case "Rifle AWM":
@@ -297,7 +297,7 @@ public class GunSelectionScript : MonoBehaviour
 			} else {
 				Buttons [2].GetComponent<Image> ().sprite = ButtonsColor [1];
 				Buttons [2].GetComponentInChildren<Text> ().text = "Select Gun";
-				Buttons [2].GetComponentInChildren<Text> ().color = tempColor;
+				Buttons [2].GetComponentInChildren<Text> ().color = selectGunTextColor;
 			}
 			break;
 		case "Rifle AS50B":
@@ -308,12 +308,12 @@ public class GunSelectionScript : MonoBehaviour
 			} else {
 				Buttons [3].GetComponent<Image> ().sprite = ButtonsColor [1];
 				Buttons [3].GetComponentInChildren<Text> ().text = "Select Gun";
-				Buttons [3].GetComponentInChildren<Text> ().color = tempColor;
+				Buttons [3].GetComponentInChildren<Text> ().color = selectGunTextColor;
 			}
 			break;
 		}
 	}
-	Color tempColor;
+	Color selectGunTextColor;
 
 	public void UpdateRifleM20Text (string time)
 	{

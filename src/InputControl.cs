@@ -267,17 +267,17 @@ public class InputControl : MonoBehaviour {
 
 	int CurrentGunNo(){
 		// Returns -1 when nothing matches the current selection.
-		int temp = -1;
+		int gunNo = -1;
 		for (int i = 0; i < Sniper.Count; i++) 
 		{
 			if (Sniper [i].gameObject.name.Equals (ref_GunSelectionScript.currentSelectedGun)) 
 			{
 
-				temp = i;
+				gunNo = i;
 
 			}
 		}
-		return temp;
+		return gunNo;
 	}
 
 	public string GetNextGunNumber()
@@ -293,19 +293,19 @@ public class InputControl : MonoBehaviour {
 		CurrentGunName = Sniper.Count > 0 ? Sniper [activeGunIndex].gameObject.name : "non";
 		return CurrentGunName;
 	}
-	Transform tempTransform;
+	Transform lastPoint;
 	[HideInInspector]
 	public bool changePoint;
 	public void SetPlayerDest(Transform point)
 	{
 		// Equals on a Transform compares references, so a second tap on the same point is ignored
 		// until another point has been chosen.
-		if (point.Equals (tempTransform)) {
+		if (point.Equals (lastPoint)) {
 
 			return; // Return if want to move player to same point
 		}
 
-		tempTransform = point;// set Temp Transform
+		lastPoint = point;// set last point
 
 		print ("AgentMove");
 
@@ -314,8 +314,8 @@ public class InputControl : MonoBehaviour {
 		if (zoomHold) zoomHold = false;
 		// Random.Range with int bounds excludes the upper bound, so every index is valid; an empty
 		// MovingSound array leaves 0 and the lookup throws.
-		int len = Random.Range (0, MovingSound.Length);
-		audioSource.PlayOneShot (MovingSound [len]);
+		int soundIndex = Random.Range (0, MovingSound.Length);
+		audioSource.PlayOneShot (MovingSound [soundIndex]);
 		// The agent is enabled above because CharacterMove disables it on arrival, and Resume and
 		// SetDestination need it enabled.
 		navMeshAgent.Resume ();
@@ -335,14 +335,14 @@ public class InputControl : MonoBehaviour {
 				reloadPress = false;
 				ref_FPSRigidBody.sprintActive = true;
 				sprintHold = true;
-				Vector3 pathPosition = navMeshAgent.desiredVelocity;
-				pathPosition = transform.InverseTransformDirection (pathPosition);
-				moveXButton = pathPosition.x;
-				moveYButton = pathPosition.z;
+				Vector3 pathVelocity = navMeshAgent.desiredVelocity;
+				pathVelocity = transform.InverseTransformDirection (pathVelocity);
+				moveXButton = pathVelocity.x;
+				moveYButton = pathVelocity.z;
 				// Look input follows the path while changePoint is set, because Update skips the
 				// touch look axes in that state.
-				lookX = pathPosition.x;
-				lookY = pathPosition.y;
+				lookX = pathVelocity.x;
+				lookY = pathVelocity.y;
 			} 
 			else 
 			{

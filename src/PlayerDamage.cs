@@ -32,7 +32,7 @@ public class PlayerDamage : MonoBehaviour
         if(getAttack==false)
         {
             getAttack = true;
-            StartCoroutine(_delay());
+            StartCoroutine(_clearAttackAfterDelay());
         }
 
 		// Health is out of 100: 75 fills the bar to 0.75.
@@ -46,7 +46,7 @@ public class PlayerDamage : MonoBehaviour
 		}
 	}
 
-    IEnumerator _delay()
+    IEnumerator _clearAttackAfterDelay()
     {
         yield return new WaitForSeconds(2);
         getAttack = false;

@@ -210,8 +210,8 @@ public class SlowMotionEffect : MonoBehaviour
             {
                 // tempZ is the camera z captured at impact, so the front view only slides along z
                 // to that point plus the offset.
-                float d2 = Mathf.Lerp(myCam.transform.position.z, tempZ + cameraViewAfterHit.z, Time.deltaTime * speedOfPose);
-                myCam.transform.position = new Vector3(myCam.transform.position.x, myCam.transform.position.y, d2);
+                float z = Mathf.Lerp(myCam.transform.position.z, tempZ + cameraViewAfterHit.z, Time.deltaTime * speedOfPose);
+                myCam.transform.position = new Vector3(myCam.transform.position.x, myCam.transform.position.y, z);
             }
             else if (HitView == afterHit.left || HitView == afterHit.right)
             {
