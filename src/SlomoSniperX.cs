@@ -47,9 +47,9 @@ public class SlomoSniperX : MonoBehaviour
     public float HitTime;
     public bool isHited;
     
-    float tempX;
-    float tempY;
-    float tempZ;
+    float hitCamX;
+    float hitCamY;
+    float hitCamZ;
 
     public Vector3 cameraViewAfterHit;
     Vector3 viewAfterHit;
@@ -289,24 +289,24 @@ public class SlomoSniperX : MonoBehaviour
              if(HitView == afterHit.front)
             {
                 float z;
-                float y = Mathf.Lerp(myCam.transform.position.y, tempY + cameraViewAfterHit.y, Time.deltaTime * speedOfPose);
-                float x = Mathf.Lerp(myCam.transform.position.x, tempX + cameraViewAfterHit.x, Time.deltaTime * speedOfPose);
+                float y = Mathf.Lerp(myCam.transform.position.y, hitCamY + cameraViewAfterHit.y, Time.deltaTime * speedOfPose);
+                float x = Mathf.Lerp(myCam.transform.position.x, hitCamX + cameraViewAfterHit.x, Time.deltaTime * speedOfPose);
 
-                z = Mathf.Lerp(myCam.transform.position.z, tempZ + cameraViewAfterHit.z, Time.deltaTime * speedOfPose);
+                z = Mathf.Lerp(myCam.transform.position.z, hitCamZ + cameraViewAfterHit.z, Time.deltaTime * speedOfPose);
 
                 myCam.transform.position = new Vector3(x, y, z);
             }
             else if (HitView == afterHit.left || HitView == afterHit.right)
             {
-                float x = Mathf.Lerp(myCam.transform.position.x, tempX + viewAfterHit.x, Time.deltaTime * speedOfPose);
-                float y = Mathf.Lerp(myCam.transform.position.y, tempY + viewAfterHit.y, Time.deltaTime * speedOfPose);
+                float x = Mathf.Lerp(myCam.transform.position.x, hitCamX + viewAfterHit.x, Time.deltaTime * speedOfPose);
+                float y = Mathf.Lerp(myCam.transform.position.y, hitCamY + viewAfterHit.y, Time.deltaTime * speedOfPose);
                 myCam.transform.position = new Vector3(x, y, myCam.transform.position.z);
             }
             else if (HitView == afterHit.random)
             {
-                float x = Mathf.Lerp(myCam.transform.position.x, tempX + viewAfterHit.x, Time.deltaTime * speedOfPose);
-                float y = Mathf.Lerp(myCam.transform.position.y, tempY + viewAfterHit.y, Time.deltaTime * speedOfPose);
-                float z = Mathf.Lerp(myCam.transform.position.z, tempZ +viewAfterHit.z, Time.deltaTime * speedOfPose);
+                float x = Mathf.Lerp(myCam.transform.position.x, hitCamX + viewAfterHit.x, Time.deltaTime * speedOfPose);
+                float y = Mathf.Lerp(myCam.transform.position.y, hitCamY + viewAfterHit.y, Time.deltaTime * speedOfPose);
+                float z = Mathf.Lerp(myCam.transform.position.z, hitCamZ +viewAfterHit.z, Time.deltaTime * speedOfPose);
                 myCam.transform.position = new Vector3(x, y, z);
             }
         }
@@ -486,9 +486,9 @@ public class SlomoSniperX : MonoBehaviour
             }
         }
         // These are the anchor values for the view offsets in FixedUpdate.
-        tempX = myCam.transform.position.x;
-        tempY = myCam.transform.position.y;
-        tempZ = myCam.transform.position.z;
+        hitCamX = myCam.transform.position.x;
+        hitCamY = myCam.transform.position.y;
+        hitCamZ = myCam.transform.position.z;
 
         if (myCam.gameObject.transform.parent)
             myCam.gameObject.transform.parent = null;

@@ -33,7 +33,7 @@ public class SlowMotionEffect : MonoBehaviour
     public float _StartUpDelay = 1;
 
     bool isHited = false;
-    float tempX, tempY, tempZ;
+    float hitCamX, hitCamY, hitCamZ;
     public Vector3 cameraViewAfterHit;
     Vector3 viewAfterHit;
     public int index;
@@ -208,23 +208,23 @@ public class SlowMotionEffect : MonoBehaviour
             }
             if (HitView == afterHit.front)
             {
-                // tempZ is the camera z captured at impact, so the front view only slides along z
+                // hitCamZ is the camera z captured at impact, so the front view only slides along z
                 // to that point plus the offset.
-                float z = Mathf.Lerp(myCam.transform.position.z, tempZ + cameraViewAfterHit.z, Time.deltaTime * speedOfPose);
+                float z = Mathf.Lerp(myCam.transform.position.z, hitCamZ + cameraViewAfterHit.z, Time.deltaTime * speedOfPose);
                 myCam.transform.position = new Vector3(myCam.transform.position.x, myCam.transform.position.y, z);
             }
             else if (HitView == afterHit.left || HitView == afterHit.right)
             {
                 // Here x and y move toward the rolled view as offsets from the impact point.
-                float xx = Mathf.Lerp(myCam.transform.position.x, tempX + viewAfterHit.x, Time.deltaTime * speedOfPose);
-                float yy = Mathf.Lerp(myCam.transform.position.y, tempY + viewAfterHit.y, Time.deltaTime * speedOfPose);
+                float xx = Mathf.Lerp(myCam.transform.position.x, hitCamX + viewAfterHit.x, Time.deltaTime * speedOfPose);
+                float yy = Mathf.Lerp(myCam.transform.position.y, hitCamY + viewAfterHit.y, Time.deltaTime * speedOfPose);
                 myCam.transform.position = new Vector3(xx, yy, myCam.transform.position.z);
             }
             else if (HitView == afterHit.random)
             {
-                float xx = Mathf.Lerp(myCam.transform.position.x, tempX + viewAfterHit.x, Time.deltaTime * speedOfPose);
-                float yy = Mathf.Lerp(myCam.transform.position.y, tempY + viewAfterHit.y, Time.deltaTime * speedOfPose);
-                float zz = Mathf.Lerp(myCam.transform.position.z, tempZ + viewAfterHit.z, Time.deltaTime * speedOfPose);
+                float xx = Mathf.Lerp(myCam.transform.position.x, hitCamX + viewAfterHit.x, Time.deltaTime * speedOfPose);
+                float yy = Mathf.Lerp(myCam.transform.position.y, hitCamY + viewAfterHit.y, Time.deltaTime * speedOfPose);
+                float zz = Mathf.Lerp(myCam.transform.position.z, hitCamZ + viewAfterHit.z, Time.deltaTime * speedOfPose);
                 myCam.transform.position = new Vector3(xx, yy, zz);
             }
         }
@@ -321,9 +321,9 @@ public class SlowMotionEffect : MonoBehaviour
             else { viewAfterHit = new Vector3(viewAfterHit.x, viewAfterHit.y, Random.Range(5.0f, cameraViewAfterHit.z)); }
         }
         // The impact position is kept as the base for the offsets in FixedUpdate.
-        tempX = myCam.transform.position.x;
-        tempY = myCam.transform.position.y;
-        tempZ = myCam.transform.position.z;
+        hitCamX = myCam.transform.position.x;
+        hitCamY = myCam.transform.position.y;
+        hitCamZ = myCam.transform.position.z;
 
         if (myCam.gameObject.transform.parent)
         {
