@@ -99,7 +99,7 @@ public class DailyTaskComponent : MonoBehaviour
                 // Every Claimed row found while drawing lowers the remaining count, which
                 // DailyTasks had reset to the day's full task count.
                 PlayerPrefs.SetInt("TotalDailyTask", PlayerPrefs.GetInt("TotalDailyTask") - 1);
-                taskStatus.text = string.Format("{0:0}:{1:00}", (int)0, (int)0);
+                taskStatus.text = string.Format("{0:0}:{1:00}", 0, 0);
                 bar.fillAmount = 1f;
                 buttonText.text = "Claimed";
                 isTime = false;
@@ -177,7 +177,7 @@ public class DailyTaskComponent : MonoBehaviour
                 
                 // A totalKill of 0 makes this division give infinity or NaN; the fill then clamps
                 // in the Image.
-                bar.fillAmount = (float)GameConstants.getDailyChiefs() / (float)totalKill;
+                bar.fillAmount = (float)GameConstants.getDailyChiefs() / totalKill;
 				taskStatus.text = GameConstants.getDailyChiefs ().ToString() + "/" + totalKill.ToString();
 				// isKilled keeps the completion sound and UI from repeating on later calls.
 				if (GameConstants.getDailyChiefs ()>= totalKill && !isKilled)

@@ -260,7 +260,7 @@ public class DailyTasks : MonoBehaviour {
 				var taskItem = itemClone.GetComponent<DailyTaskComponent> ();
 				// The timer is set here, but the kill target is set later by setKillStatus, which
 				// runs after Start has already read it.
-				taskItem.setTimerStatus ((task_target [i]*1f));
+				taskItem.setTimerStatus (task_target [i]);
 				taskItem.setReward (reward_type [i], reward_value [i]);
 				taskItem.setTaskTitle (title [i]);
 				taskItem.taskType = task_type [i];

@@ -94,7 +94,7 @@ public class GameAchievementComponents : MonoBehaviour
                 if (kill_type.Equals ("chief")) {
                     // A totalKill of zero gives a float division by zero (Infinity or NaN) instead
                     // of an exception; set a positive goal.
-                    bar.fillAmount = ((float)GameConstants.getGameChiefs ()) / ((float)totalKill);
+                    bar.fillAmount = ((float)GameConstants.getGameChiefs ()) / totalKill;
                     taskStatus.text = GameConstants.getGameChiefs ().ToString () + "/" + totalKill.ToString ();
                     // The goal counts as met when the counter reaches totalKill or passes it, so
                     // overshooting still completes it.
@@ -112,7 +112,7 @@ public class GameAchievementComponents : MonoBehaviour
                         isKilled = true;
                     }
                 } else if (kill_type.Equals ("ranger")) {
-                    bar.fillAmount = ((float)GameConstants.getGameRangers ()) / ((float)totalKill);
+                    bar.fillAmount = ((float)GameConstants.getGameRangers ()) / totalKill;
                     taskStatus.text = GameConstants.getGameRangers ().ToString () + "/" + totalKill.ToString ();
                     if (GameConstants.getGameRangers () >= totalKill && isKilled != true) {
                         if (PlayerPrefs.GetString (this.gameObject.name).Equals ("NotDone")) {
@@ -125,7 +125,7 @@ public class GameAchievementComponents : MonoBehaviour
                         isKilled = true;
                     }
                 } else if (kill_type.Equals ("soldier")) {
-                    bar.fillAmount = ((float)GameConstants.getGameSoldiers ()) / ((float)totalKill);
+                    bar.fillAmount = ((float)GameConstants.getGameSoldiers ()) / totalKill;
                     taskStatus.text = GameConstants.getGameSoldiers ().ToString () + "/" + totalKill.ToString ();
                     if (GameConstants.getGameSoldiers () >= totalKill && isKilled != true) {
                         if (PlayerPrefs.GetString (this.gameObject.name).Equals ("NotDone")) {
@@ -138,7 +138,7 @@ public class GameAchievementComponents : MonoBehaviour
                         isKilled = true;
                     }
                 } else if (kill_type.Equals ("enemy")) {
-                    bar.fillAmount = ((float)GameConstants.getGameEnemy ()) / ((float)totalKill);
+                    bar.fillAmount = ((float)GameConstants.getGameEnemy ()) / totalKill;
                     taskStatus.text = GameConstants.getGameEnemy ().ToString () + "/" + totalKill.ToString ();
                     if (GameConstants.getGameEnemy () >= totalKill && isKilled != true) {
                         if (PlayerPrefs.GetString (this.gameObject.name).Equals ("NotDone")) {
@@ -166,7 +166,7 @@ public class GameAchievementComponents : MonoBehaviour
             btn.GetComponentInChildren<Text> ().text = "Claimed";
             bar.fillAmount = 1;
         } else {
-            bar.fillAmount = ((float)GameConstants.getPlayerLevel ()) / ((float)totalLevel);
+            bar.fillAmount = ((float)GameConstants.getPlayerLevel ()) / totalLevel;
             taskStatus.text = GameConstants.getPlayerLevel ().ToString () + "/" + totalLevel.ToString ();
             if (GameConstants.getPlayerLevel () >= totalLevel) {
                 if (PlayerPrefs.GetString (this.gameObject.name).Equals ("NotDone")) {
@@ -195,7 +195,7 @@ public class GameAchievementComponents : MonoBehaviour
                 btn.GetComponentInChildren<Text> ().text = "Claimed";
                 bar.fillAmount = 1;
             } else {
-                bar.fillAmount = ((float)GameConstants.getTotalCash ()) / ((float)totalCash);
+                bar.fillAmount = ((float)GameConstants.getTotalCash ()) / totalCash;
                 taskStatus.text = GameConstants.getTotalCash ().ToString () + "/" + totalCash.ToString ();
                 if (GameConstants.getTotalCash () >= totalCash) {
                     if (PlayerPrefs.GetString (this.gameObject.name).Equals ("NotDone")) {
@@ -223,7 +223,7 @@ public class GameAchievementComponents : MonoBehaviour
             btn.GetComponentInChildren<Text> ().text = "Claimed";
             bar.fillAmount = 1;
         } else {
-            bar.fillAmount = ((float)GameConstants.getTotalGold ()) / ((float)totalGold);
+            bar.fillAmount = ((float)GameConstants.getTotalGold ()) / totalGold;
             taskStatus.text = GameConstants.getTotalGold ().ToString () + "/" + totalGold.ToString ();
             if (GameConstants.getTotalGold () >= totalGold) {
                 if (PlayerPrefs.GetString (this.gameObject.name).Equals ("NotDone")) {
@@ -294,7 +294,7 @@ public class GameAchievementComponents : MonoBehaviour
                     GameController GC = FindObjectOfType<GameController> ();
 
                     GameObject dialogPrefab = GC.popup;
-                    GameObject popup = Instantiate (dialogPrefab) as GameObject;
+                    GameObject popup = Instantiate (dialogPrefab);
                     popup.GetComponent<DialogBox> ().setDialog ("In progress", "Complete it to claim your reward.", "OK", "ok");
                     popup.name = "AchievementNotDone";
                     // Passing false keeps the prefab's local layout under the controller instead
@@ -308,7 +308,7 @@ public class GameAchievementComponents : MonoBehaviour
                 GameController GC = FindObjectOfType<GameController> ();
 
                 GameObject dialogPrefab = GC.popup;
-                GameObject popup = Instantiate (dialogPrefab) as GameObject;
+                GameObject popup = Instantiate (dialogPrefab);
                 popup.GetComponent<DialogBox> ().setDialog ("Already Unlocked", "You have unlocked this Achievement.", "OK", "ok");
                 popup.name = "AchievementClaimedDone";
                 popup.gameObject.transform.SetParent (GC.gameObject.transform, false);
@@ -321,7 +321,7 @@ public class GameAchievementComponents : MonoBehaviour
                 
                 GameController GC = FindObjectOfType<GameController> ();
                 GameObject dialogPrefab = GC.popup;
-                GameObject popup = Instantiate (dialogPrefab) as GameObject;
+                GameObject popup = Instantiate (dialogPrefab);
                 
                 
                 // If TypeOfReward is neither value, nothing is granted and the dialog text is not

@@ -259,7 +259,7 @@ public class GameController : MonoBehaviour {
             // xpNeeded must be loaded first; when it is 0 the fill becomes NaN or infinity.
             nextTargetXp = xpNeeded;
             xpText.text = (currentXp).ToString() + "/" + nextTargetXp.ToString();
-            xpBar.fillAmount = (float)currentXp / (float)nextTargetXp;
+            xpBar.fillAmount = (float)currentXp / nextTargetXp;
 
             // Overflow carries into the next level. For example, 130 XP against a need of 100
             // stores 30, then raises the level by 1. Past the data's last level the need is 0 and
@@ -281,7 +281,7 @@ public class GameController : MonoBehaviour {
                 readingXmlData(file.text);
                 nextTargetXp = xpNeeded;
                 xpText.text = (currentXp).ToString() + "/" + nextTargetXp.ToString();
-                xpBar.fillAmount = (float)currentXp / (float)nextTargetXp;
+                xpBar.fillAmount = (float)currentXp / nextTargetXp;
             }
 
 
@@ -341,7 +341,7 @@ public class GameController : MonoBehaviour {
         }
         if (isShowReview)
         {
-            GameObject currPopup = Instantiate(popup) as GameObject;
+            GameObject currPopup = Instantiate(popup);
             currPopup.GetComponent<DialogBox>().setDialog("Review", "Please take a minute of your time to Review our game on the Google Playstore!", "REVIEW", "review");
             currPopup.gameObject.transform.SetParent(this.gameObject.transform, false);
         }
@@ -369,7 +369,7 @@ public class GameController : MonoBehaviour {
         {
             SetInitialReference();
 
-            GameObject currPopup = Instantiate(GameUp) as GameObject;
+            GameObject currPopup = Instantiate(GameUp);
             currPopup.name = "GameUp Menu";
             currPopup.transform.SetParent(this.gameObject.transform, false);
         }
@@ -377,7 +377,7 @@ public class GameController : MonoBehaviour {
         {
             SetInitialReference();
 
-            GameObject currPopup = Instantiate(GameOver) as GameObject;
+            GameObject currPopup = Instantiate(GameOver);
             currPopup.name = "GameUp Menu";
             currPopup.transform.SetParent(this.gameObject.transform, false);
         }
@@ -471,7 +471,7 @@ public class GameController : MonoBehaviour {
         // no dialog or loading screen is already present.
         if (PlayerPrefs.GetString("IsFirstTime").Equals("false") && Input.GetKeyUp(KeyCode.Escape) && !FindObjectOfType<DialogBox>() && !FindObjectOfType<Loading>())
         {
-            GameObject currPopup = Instantiate(popup) as GameObject;
+            GameObject currPopup = Instantiate(popup);
             currPopup.name = "Exit";
             currPopup.GetComponent<DialogBox>().setDialog("Exit", "Do you want to exit?", "Yes", "quit");
             currPopup.GetComponent<RectTransform>().SetParent(transform, false);
@@ -687,7 +687,7 @@ public class GameController : MonoBehaviour {
                     // not stacked on top.
                     if (!GameObject.Find("Exit") && !FindObjectOfType<Loading>())
                     {
-                        GameObject currPopup = Instantiate(popup) as GameObject;
+                        GameObject currPopup = Instantiate(popup);
                         currPopup.name = "Exit";
                         currPopup.GetComponent<RectTransform>().SetParent(transform, false);
                         currPopup.GetComponent<DialogBox>().setDialog("Exit", "Do you want to exit?", "Yes", "quit");

@@ -150,7 +150,7 @@ public class LevelSelection : MonoBehaviour
         {
             if (PlayerPrefs.GetString(name).Equals("locked"))
             {
-                GameObject _popup = (GameObject)GameObject.Instantiate(GC.popup);
+                GameObject _popup = GameObject.Instantiate(GC.popup);
                 _popup.GetComponent<Zalrotro.DialogBox>().setDialog("Season Locked", "Do you want to purchase using 200 Gold?", "PURCHASE", "purchaseSeasonSpring");
                 _popup.gameObject.transform.SetParent(GC.gameObject.transform, false);
             }
@@ -166,7 +166,7 @@ public class LevelSelection : MonoBehaviour
         {
             if (PlayerPrefs.GetString(name).Equals("locked"))
             {
-                GameObject _popup = (GameObject)GameObject.Instantiate(GC.popup);
+                GameObject _popup = GameObject.Instantiate(GC.popup);
                 _popup.GetComponent<Zalrotro.DialogBox>().setDialog("Season Locked", "Do you want to purchase using 200 Gold?", "PURCHASE", "purchaseSeasonSnow");
                 _popup.gameObject.transform.SetParent(GC.gameObject.transform, false);
             }
@@ -182,7 +182,7 @@ public class LevelSelection : MonoBehaviour
         {
             if (PlayerPrefs.GetString(name).Equals("locked"))
             {
-                GameObject _popup = (GameObject)GameObject.Instantiate(GC.popup);
+                GameObject _popup = GameObject.Instantiate(GC.popup);
                 _popup.GetComponent<Zalrotro.DialogBox>().setDialog("Season Locked", "Do you want to purchase using 200 Gold?", "PURCHASE", "purchaseSeasonAutumn");
                 _popup.gameObject.transform.SetParent(GC.gameObject.transform, false);
             }

@@ -266,7 +266,7 @@ public class PlayModes : MonoBehaviour
         {
 
             GC = FindObjectOfType<GameController>().GetComponent<GameController>();
-            GameObject g = Instantiate(GC.popup) as GameObject;
+            GameObject g = Instantiate(GC.popup);
             g.GetComponent<Zalrotro.DialogBox>().setDialog("Low Energy", "Do you want to Fill energy? or wait for 15 minutes!", "PURCHASE", "energyLowForPlay");
             g.gameObject.transform.SetParent(GC.gameObject.transform, false);
             return;
@@ -292,7 +292,7 @@ public class PlayModes : MonoBehaviour
         }
 
 
-       GameObject loading = Instantiate(LoadingObj) as GameObject;
+       GameObject loading = Instantiate(LoadingObj);
        loading.GetComponent<Zalrotro.Loading>().LoadScene("ModernArmySniper");
        loading.gameObject.transform.SetParent(GC.gameObject.transform, false);
 

@@ -221,7 +221,7 @@ public class UIManager : MonoBehaviour
 
 
             GC = FindObjectOfType<GameController>();
-            GameObject alerto = (GameObject)Instantiate(GC.popup);
+            GameObject alerto = Instantiate(GC.popup);
             alerto.GetComponent<DialogBox>().setDialog("Locked","Can't go way!","OK","ok");
             alerto.gameObject.transform.SetParent(GC.gameObject.transform,false);
 
@@ -241,7 +241,7 @@ public class UIManager : MonoBehaviour
             {
                 IntegrationManager.Instance.HideBanner();
             }
-            GameObject loading = (GameObject)Instantiate(LoadingObj);
+            GameObject loading = Instantiate(LoadingObj);
             loading.GetComponent<Loading>().LoadScene("ModernArmySniper");
             loading.gameObject.transform.SetParent(GC.gameObject.transform,false); 
 
