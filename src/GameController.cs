@@ -126,10 +126,7 @@ public class GameController : MonoBehaviour {
     /// </summary>
     string getPath(string name)
     {
-        var mainPath = "";
-
-        mainPath = Application.persistentDataPath + name;
-        return mainPath;
+        return Application.persistentDataPath + name;
     }
 
     //read from playerlevel
@@ -266,8 +263,7 @@ public class GameController : MonoBehaviour {
             // no level is gained.
             if (currentXp >= nextTargetXp && nextTargetXp > 0)
             {
-                var dev = currentXp - nextTargetXp;
-                PlayerPrefs.SetInt("curr_xp", dev);
+                PlayerPrefs.SetInt("curr_xp", currentXp - nextTargetXp);
                 currentXp = PlayerPrefs.GetInt("curr_xp");
                 // Redraws the display with the reduced XP before the level goes up. The need shown
                 // here is still the old one and is replaced a few lines below.
