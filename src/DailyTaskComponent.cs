@@ -245,31 +245,31 @@ public class DailyTaskComponent : MonoBehaviour
         {
             var GC = FindObjectOfType<GameController>();
             GameObject popup = GC.popup;
-            GameObject popNotCom = Instantiate(popup);
+            GameObject dialog = Instantiate(popup);
 
-            popNotCom.name = "TaskNotDone";
-            popNotCom.GetComponent<DialogBox>().setDialog("Task is in progress!", "Complete it to claim your reward.", "OK", "ok");
-            popNotCom.gameObject.transform.SetParent(GC.gameObject.transform, false);
+            dialog.name = "TaskNotDone";
+            dialog.GetComponent<DialogBox>().setDialog("Task is in progress!", "Complete it to claim your reward.", "OK", "ok");
+            dialog.gameObject.transform.SetParent(GC.gameObject.transform, false);
 
         }
         else if (PlayerPrefs.GetString(gameObject.name).Equals("Claimed"))
         {
             var GC = FindObjectOfType<GameController>();
             GameObject popup = GC.popup;
-            GameObject popNotCom = Instantiate(popup);
+            GameObject dialog = Instantiate(popup);
             // A count of zero or less means every task for the day is claimed, so the text points
             // to tomorrow.
             if (PlayerPrefs.GetInt("TotalDailyTask") <= 0)
             {
-                popNotCom.GetComponent<DialogBox>().setDialog("Already Claimed", "You have claimed this reward \n already Come back tomorrow for more", "OK", "ok");
+                dialog.GetComponent<DialogBox>().setDialog("Already Claimed", "You have claimed this reward \n already Come back tomorrow for more", "OK", "ok");
             }
             else
             {
-                popNotCom.GetComponent<DialogBox>().setDialog("Already Claimed", "You have claimed this reward", "OK", "ok");
+                dialog.GetComponent<DialogBox>().setDialog("Already Claimed", "You have claimed this reward", "OK", "ok");
             }
 
-            popNotCom.name = "TaskClaimedDone";
-            popNotCom.gameObject.transform.SetParent(GC.gameObject.transform, false);
+            dialog.name = "TaskClaimedDone";
+            dialog.gameObject.transform.SetParent(GC.gameObject.transform, false);
 
             print("Total daily tasks : _ " + PlayerPrefs.GetString("DailyTaskAll") + " _ " +
                 PlayerPrefs.GetInt("TotalDailyTask"));
@@ -280,14 +280,14 @@ public class DailyTaskComponent : MonoBehaviour
         {
             var GC = FindObjectOfType<GameController>();
             GameObject popup = GC.popup;
-            GameObject popNotCom = Instantiate(popup);
+            GameObject dialog = Instantiate(popup);
             // Any other reward type pays nothing but still marks the task claimed.
             if (rewardType == "cash")
             {
 
                 GC.UpdateCash(rewardValue);
                 string subtitle = "Congrats!" + " You got " + rewardValue.ToString() + " Cash Reward!";
-                popNotCom.GetComponent<DialogBox>().setDialog("Task Completed!", subtitle, "CONTINUE", "ok");
+                dialog.GetComponent<DialogBox>().setDialog("Task Completed!", subtitle, "CONTINUE", "ok");
 
 
 
@@ -296,13 +296,13 @@ public class DailyTaskComponent : MonoBehaviour
             {
                 GC.UpdateGold(rewardValue);
                 string subtitle = "Congrats!" + " You got " + rewardValue.ToString() + " Gold Reward!";
-                popNotCom.GetComponent<DialogBox>().setDialog("Task Completed!", subtitle, "CONTINUE", "ok");
+                dialog.GetComponent<DialogBox>().setDialog("Task Completed!", subtitle, "CONTINUE", "ok");
 
 
             }
 
-            popNotCom.name = "TaskDone";
-            popNotCom.gameObject.transform.SetParent(GC.gameObject.transform, false);
+            dialog.name = "TaskDone";
+            dialog.gameObject.transform.SetParent(GC.gameObject.transform, false);
 
             Sound(Collected);
             Text buttonText = btn.GetComponentInChildren<Text>();

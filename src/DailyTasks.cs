@@ -158,30 +158,30 @@ public class DailyTasks : MonoBehaviour {
 				PlayerPrefs.SetInt ("TotalDailyTask", DayCount);
 				for (int j = 0; j < DayCount; j++) {
 					
-					int niddlecount = day.ChildNodes.Item (j).ChildNodes.Count;
+					int fieldCount = day.ChildNodes.Item (j).ChildNodes.Count;
 
 
-					for (int k = 0; k < niddlecount; k++) {
+					for (int k = 0; k < fieldCount; k++) {
                         
-                        XmlNode niddle = day.ChildNodes.Item(j).ChildNodes.Item(k);
-                        if (niddle.Name == "title")
+                        XmlNode field = day.ChildNodes.Item(j).ChildNodes.Item(k);
+                        if (field.Name == "title")
                         {
-							title [j] = niddle.InnerText.ToString ();
+							title [j] = field.InnerText.ToString ();
 
-                        } else if (niddle.Name == "task_type")
+                        } else if (field.Name == "task_type")
                         {
-							task_type [j] = niddle.InnerText.ToString ();
-                        } else if (niddle.Name == "reward_type")
+							task_type [j] = field.InnerText.ToString ();
+                        } else if (field.Name == "reward_type")
                         {
-							reward_type [j] = niddle.InnerText.ToString ();
-                        } else if (niddle.Name == "task_target")
+							reward_type [j] = field.InnerText.ToString ();
+                        } else if (field.Name == "task_target")
                         {
 							// int.Parse throws on a non-numeric target, which stops the load.
-							task_target [j] = int.Parse (niddle.InnerText);
+							task_target [j] = int.Parse (field.InnerText);
 
-                        } else if (niddle.Name == "reward_value")
+                        } else if (field.Name == "reward_value")
                         {
-							reward_value [j] = int.Parse (niddle.InnerText);
+							reward_value [j] = int.Parse (field.InnerText);
                         }
                         
                     }

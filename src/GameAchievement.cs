@@ -65,24 +65,24 @@ public class GameAchievement : MonoBehaviour {
 
 			for (int j = 0; j < Count; j++) {
 			XmlNode Achi_Item = Achievements.ChildNodes.Item(j);
-			int niddlecount = Achi_Item.ChildNodes.Count;
+			int fieldCount = Achi_Item.ChildNodes.Count;
 
-				for (int k = 0; k < niddlecount; k++) {
+				for (int k = 0; k < fieldCount; k++) {
                         
-				XmlNode niddle = Achi_Item.ChildNodes.Item(k);
+				XmlNode field = Achi_Item.ChildNodes.Item(k);
 
-					if (niddle.Name == "title") {
-						title [j] = niddle.InnerText.ToString ();
+					if (field.Name == "title") {
+						title [j] = field.InnerText.ToString ();
 
-					} else if (niddle.Name == "task_type") {
-						task_type [j] = niddle.InnerText.ToString ();
-					} else if (niddle.Name == "reward_type") {
-						reward_type [j] = niddle.InnerText.ToString ();
-					} else if (niddle.Name == "task_target") {
-						task_target [j] = int.Parse (niddle.InnerText);
+					} else if (field.Name == "task_type") {
+						task_type [j] = field.InnerText.ToString ();
+					} else if (field.Name == "reward_type") {
+						reward_type [j] = field.InnerText.ToString ();
+					} else if (field.Name == "task_target") {
+						task_target [j] = int.Parse (field.InnerText);
 
-					} else if (niddle.Name == "reward_value") {
-						reward_value [j] = int.Parse (niddle.InnerText);
+					} else if (field.Name == "reward_value") {
+						reward_value [j] = int.Parse (field.InnerText);
 					}
                         
 				}

@@ -151,16 +151,16 @@ public class GameController : MonoBehaviour {
             {
                 for (int j = 0; j < node.ChildNodes.Count; j++)
                 {
-                    XmlNode node2 = node.ChildNodes.Item(j);
-                    if (node2.Name == "xp_need")
+                    XmlNode childNode = node.ChildNodes.Item(j);
+                    if (childNode.Name == "xp_need")
                     {
                         // int.Parse throws on empty or non-numeric text, and that stops the whole
                         // read.
-                        xpNeeded = int.Parse(node2.InnerText);
+                        xpNeeded = int.Parse(childNode.InnerText);
                     }
-                    else if (node2.Name == "player_level")
+                    else if (childNode.Name == "player_level")
                     {
-                        levelNo = int.Parse(node2.InnerText);
+                        levelNo = int.Parse(childNode.InnerText);
                     }
                 }
             }
@@ -560,17 +560,17 @@ public class GameController : MonoBehaviour {
         {
             if (task.name == name)
             {
-                var task1 = task.GetComponent<CanvasGroup>();
-                task1.alpha = 1;
-                task1.interactable = true;
-                task1.blocksRaycasts = true;
+                var taskGroup = task.GetComponent<CanvasGroup>();
+                taskGroup.alpha = 1;
+                taskGroup.interactable = true;
+                taskGroup.blocksRaycasts = true;
             }
             else
             {
-                var task1 = task.GetComponent<CanvasGroup>();
-                task1.alpha = 0;
-                task1.interactable = false;
-                task1.blocksRaycasts = false;
+                var taskGroup = task.GetComponent<CanvasGroup>();
+                taskGroup.alpha = 0;
+                taskGroup.interactable = false;
+                taskGroup.blocksRaycasts = false;
             }
         }
 
@@ -611,21 +611,21 @@ public class GameController : MonoBehaviour {
         {
             if (menu.name == name)
             {
-                var menu1 = menu.GetComponent<CanvasGroup>();
-                currentAlphaObj = menu1;
+                var menuGroup = menu.GetComponent<CanvasGroup>();
+                currentAlphaObj = menuGroup;
                 nextTargetAlpha = 1;
-                menu1.interactable = true;
-                menu1.blocksRaycasts = true;
+                menuGroup.interactable = true;
+                menuGroup.blocksRaycasts = true;
 
             }
             else if (menu.GetComponent<CanvasGroup>().alpha == 1)
             {
 
-                var menu1 = menu.GetComponent<CanvasGroup>();
-                preAlphaObj = menu1;
+                var menuGroup = menu.GetComponent<CanvasGroup>();
+                preAlphaObj = menuGroup;
                 preTargetAlpha = 0;
-                menu1.interactable = false;
-                menu1.blocksRaycasts = false;
+                menuGroup.interactable = false;
+                menuGroup.blocksRaycasts = false;
             }
         }
     }

@@ -107,8 +107,8 @@ public class GameDataReader : MonoBehaviour
             {
 
 
-                XmlNode blah = StoreNode.ChildNodes.Item(i);
-                MyGuns myGuns = new MyGuns(blah);
+                XmlNode gunNode = StoreNode.ChildNodes.Item(i);
+                MyGuns myGuns = new MyGuns(gunNode);
                 listOfGuns.Add(myGuns);
 
             }

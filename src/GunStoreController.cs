@@ -136,13 +136,13 @@ public class GunStoreController : MonoBehaviour
     public void ConsumeGrenade()
     {
 
-        int _currentCash = GetGrenadeCount();
+        int _currentGrenades = GetGrenadeCount();
 
-        _currentCash--;
+        _currentGrenades--;
 
-        if (_currentCash > 0)
+        if (_currentGrenades > 0)
         {
-            PlayerPrefs.SetInt("GrenadeCount", _currentCash);
+            PlayerPrefs.SetInt("GrenadeCount", _currentGrenades);
         }
         else
         {

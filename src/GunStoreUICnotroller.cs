@@ -173,7 +173,7 @@ public class GunStoreUICnotroller : MonoBehaviour {
     {
         float _time = GunStoreController.Instance.GetGunTime(GunName);
 
-        float Hou = Mathf.Floor(_time / 60);
+        float min = Mathf.Floor(_time / 60);
 
         float sec = Mathf.Floor(_time % 60);
 
@@ -181,13 +181,13 @@ public class GunStoreUICnotroller : MonoBehaviour {
         string newTime = string.Empty;
 
         // Values from 0 to 9 get a leading zero.
-        if (Mathf.Round(Hou) >= 0 && Mathf.Round(Hou) < 10)
+        if (Mathf.Round(min) >= 0 && Mathf.Round(min) < 10)
         {
-            newTime = "0" + (Mathf.Round(Hou));
+            newTime = "0" + (Mathf.Round(min));
         }
         else
         {
-            newTime = (Mathf.Round(Hou)).ToString();
+            newTime = (Mathf.Round(min)).ToString();
         }
 
         if (Mathf.Round(sec) >= 0 && Mathf.Round(sec) < 10)
@@ -541,8 +541,8 @@ public void SkinTexturePopUp(string GunName, string msg)
 public void OpenEarnedCash()
 {
     DisableAll();
-    int _CashEarned = PlayerPrefs.GetInt("total_cash");
-    PlayerPrefs.SetInt("total_cash", _CashEarned + 500);
+    int _currentCash = PlayerPrefs.GetInt("total_cash");
+    PlayerPrefs.SetInt("total_cash", _currentCash + 500);
     UpdateCashText();
     EarnedCash.SetActive(true);
 }

@@ -100,11 +100,11 @@ public class PlayModes : MonoBehaviour
 
         GC = FindObjectOfType<GameController>().GetComponent<GameController>();
 
-        TextAsset XmlFile1 = Resources.Load("CustomData/RifleSeries") as TextAsset;
-        readingDataRifle(XmlFile1.text);
+        TextAsset rifleXml = Resources.Load("CustomData/RifleSeries") as TextAsset;
+        readingDataRifle(rifleXml.text);
 
-        TextAsset XmlFile2 = Resources.Load("CustomData/ShotgunSeries") as TextAsset;
-        readingDataShotgun(XmlFile2.text);
+        TextAsset shotgunXml = Resources.Load("CustomData/ShotgunSeries") as TextAsset;
+        readingDataShotgun(shotgunXml.text);
 
         if (!PlayerPrefs.HasKey("CurrentRifleLevel"))
         {
