@@ -100,7 +100,7 @@ public class GameController : MonoBehaviour {
     private bool isXpUpdated;
     private bool isLevelUpdated;
     /// <summary>
-    /// Unused in the shown code; nothing reads or writes it.
+    /// Not used; nothing reads or writes it.
     /// </summary>
     private static Dictionary<string, int> kg;
     public float timeToReachDefault = 2;
@@ -331,7 +331,7 @@ public class GameController : MonoBehaviour {
     {
         if (!PlayerPrefs.GetString("IsFirstTime").Equals("false"))
         {
-            // Delayed by one second, presumably so the menu set up below is already in place
+            // Delayed by one second so the menu set up below is already in place
             // before the first-run popup hides it.
             Invoke("firstTimeOnly", 1f);
         }

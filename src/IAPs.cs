@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// Empty component with no members.
-/// </summary>
 public class IAPs : MonoBehaviour
 {
     
