@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-#pragma warning disable CS0029
 public class CheckDailyBonuns : MonoBehaviour
 {
     public GameObject DailyBonus;
