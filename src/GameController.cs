@@ -100,7 +100,7 @@ public class GameController : MonoBehaviour {
     private bool isXpUpdated;
     private bool isLevelUpdated;
     /// <summary>
-    /// Unused in the shown code; nothing reads or writes it.
+    /// Not used; nothing reads or writes it.
     /// </summary>
     private static Dictionary<string, int> kg;
     public float timeToReachDefault = 2;
@@ -126,10 +126,7 @@ public class GameController : MonoBehaviour {
     /// </summary>
     string getPath(string name)
     {
-        var mainPath = "";
-
-        mainPath = Application.persistentDataPath + name;
-        return mainPath;
+        return Application.persistentDataPath + name;
     }
 
     //read from playerlevel
@@ -154,16 +151,16 @@ public class GameController : MonoBehaviour {
             {
                 for (int j = 0; j < node.ChildNodes.Count; j++)
                 {
-                    XmlNode node2 = node.ChildNodes.Item(j);
-                    if (node2.Name == "xp_need")
+                    XmlNode childNode = node.ChildNodes.Item(j);
+                    if (childNode.Name == "xp_need")
                     {
                         // int.Parse throws on empty or non-numeric text, and that stops the whole
                         // read.
-                        xpNeeded = int.Parse(node2.InnerText);
+                        xpNeeded = int.Parse(childNode.InnerText);
                     }
-                    else if (node2.Name == "player_level")
+                    else if (childNode.Name == "player_level")
                     {
-                        levelNo = int.Parse(node2.InnerText);
+                        levelNo = int.Parse(childNode.InnerText);
                     }
                 }
             }
@@ -259,15 +256,14 @@ public class GameController : MonoBehaviour {
             // xpNeeded must be loaded first; when it is 0 the fill becomes NaN or infinity.
             nextTargetXp = xpNeeded;
             xpText.text = (currentXp).ToString() + "/" + nextTargetXp.ToString();
-            xpBar.fillAmount = (float)currentXp / (float)nextTargetXp;
+            xpBar.fillAmount = (float)currentXp / nextTargetXp;
 
             // Overflow carries into the next level. For example, 130 XP against a need of 100
             // stores 30, then raises the level by 1. Past the data's last level the need is 0 and
             // no level is gained.
             if (currentXp >= nextTargetXp && nextTargetXp > 0)
             {
-                var dev = currentXp - nextTargetXp;
-                PlayerPrefs.SetInt("curr_xp", dev);
+                PlayerPrefs.SetInt("curr_xp", currentXp - nextTargetXp);
                 currentXp = PlayerPrefs.GetInt("curr_xp");
                 // Redraws the display with the reduced XP before the level goes up. The need shown
                 // here is still the old one and is replaced a few lines below.
@@ -281,7 +277,7 @@ public class GameController : MonoBehaviour {
                 readingXmlData(file.text);
                 nextTargetXp = xpNeeded;
                 xpText.text = (currentXp).ToString() + "/" + nextTargetXp.ToString();
-                xpBar.fillAmount = (float)currentXp / (float)nextTargetXp;
+                xpBar.fillAmount = (float)currentXp / nextTargetXp;
             }
 
 
@@ -335,13 +331,13 @@ public class GameController : MonoBehaviour {
     {
         if (!PlayerPrefs.GetString("IsFirstTime").Equals("false"))
         {
-            // Delayed by one second, presumably so the menu set up below is already in place
+            // Delayed by one second so the menu set up below is already in place
             // before the first-run popup hides it.
             Invoke("firstTimeOnly", 1f);
         }
         if (isShowReview)
         {
-            GameObject currPopup = Instantiate(popup) as GameObject;
+            GameObject currPopup = Instantiate(popup);
             currPopup.GetComponent<DialogBox>().setDialog("Review", "Please take a minute of your time to Review our game on the Google Playstore!", "REVIEW", "review");
             currPopup.gameObject.transform.SetParent(this.gameObject.transform, false);
         }
@@ -369,7 +365,7 @@ public class GameController : MonoBehaviour {
         {
             SetInitialReference();
 
-            GameObject currPopup = Instantiate(GameUp) as GameObject;
+            GameObject currPopup = Instantiate(GameUp);
             currPopup.name = "GameUp Menu";
             currPopup.transform.SetParent(this.gameObject.transform, false);
         }
@@ -377,7 +373,7 @@ public class GameController : MonoBehaviour {
         {
             SetInitialReference();
 
-            GameObject currPopup = Instantiate(GameOver) as GameObject;
+            GameObject currPopup = Instantiate(GameOver);
             currPopup.name = "GameUp Menu";
             currPopup.transform.SetParent(this.gameObject.transform, false);
         }
@@ -471,7 +467,7 @@ public class GameController : MonoBehaviour {
         // no dialog or loading screen is already present.
         if (PlayerPrefs.GetString("IsFirstTime").Equals("false") && Input.GetKeyUp(KeyCode.Escape) && !FindObjectOfType<DialogBox>() && !FindObjectOfType<Loading>())
         {
-            GameObject currPopup = Instantiate(popup) as GameObject;
+            GameObject currPopup = Instantiate(popup);
             currPopup.name = "Exit";
             currPopup.GetComponent<DialogBox>().setDialog("Exit", "Do you want to exit?", "Yes", "quit");
             currPopup.GetComponent<RectTransform>().SetParent(transform, false);
@@ -564,17 +560,17 @@ public class GameController : MonoBehaviour {
         {
             if (task.name == name)
             {
-                var task1 = task.GetComponent<CanvasGroup>();
-                task1.alpha = 1;
-                task1.interactable = true;
-                task1.blocksRaycasts = true;
+                var taskGroup = task.GetComponent<CanvasGroup>();
+                taskGroup.alpha = 1;
+                taskGroup.interactable = true;
+                taskGroup.blocksRaycasts = true;
             }
             else
             {
-                var task1 = task.GetComponent<CanvasGroup>();
-                task1.alpha = 0;
-                task1.interactable = false;
-                task1.blocksRaycasts = false;
+                var taskGroup = task.GetComponent<CanvasGroup>();
+                taskGroup.alpha = 0;
+                taskGroup.interactable = false;
+                taskGroup.blocksRaycasts = false;
             }
         }
 
@@ -615,21 +611,21 @@ public class GameController : MonoBehaviour {
         {
             if (menu.name == name)
             {
-                var menu1 = menu.GetComponent<CanvasGroup>();
-                currentAlphaObj = menu1;
+                var menuGroup = menu.GetComponent<CanvasGroup>();
+                currentAlphaObj = menuGroup;
                 nextTargetAlpha = 1;
-                menu1.interactable = true;
-                menu1.blocksRaycasts = true;
+                menuGroup.interactable = true;
+                menuGroup.blocksRaycasts = true;
 
             }
             else if (menu.GetComponent<CanvasGroup>().alpha == 1)
             {
 
-                var menu1 = menu.GetComponent<CanvasGroup>();
-                preAlphaObj = menu1;
+                var menuGroup = menu.GetComponent<CanvasGroup>();
+                preAlphaObj = menuGroup;
                 preTargetAlpha = 0;
-                menu1.interactable = false;
-                menu1.blocksRaycasts = false;
+                menuGroup.interactable = false;
+                menuGroup.blocksRaycasts = false;
             }
         }
     }
@@ -687,7 +683,7 @@ public class GameController : MonoBehaviour {
                     // not stacked on top.
                     if (!GameObject.Find("Exit") && !FindObjectOfType<Loading>())
                     {
-                        GameObject currPopup = Instantiate(popup) as GameObject;
+                        GameObject currPopup = Instantiate(popup);
                         currPopup.name = "Exit";
                         currPopup.GetComponent<RectTransform>().SetParent(transform, false);
                         currPopup.GetComponent<DialogBox>().setDialog("Exit", "Do you want to exit?", "Yes", "quit");
